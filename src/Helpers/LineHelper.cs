@@ -1,0 +1,538 @@
+namespace Garveren.Fenvazo.Helpers
+{
+    using System;
+    using System.Drawing;
+
+    /// <summary>
+    /// Finds where a point lies relative to the segment from pt1 ("From") to pt2 ("To"), within a
+    /// tolerance, and reports the foot of its perpendicular; float and double overloads follow the
+    /// same rules.
+    /// </summary>
+    public class LineHelper
+    {
+        /// <summary>
+        /// Values are combined with bitwise OR, so a result can carry a position along the segment
+        /// plus a side flag; Unknown (0) means no position could be given.
+        /// </summary>
+        [Flags]
+        public enum PosType
+        {
+            Unknown = 0,
+            BetweenFromTo = 256,
+            OverFrom = 0x10000,
+            IsFrom = 0x1000,
+            IsTo = 0x10,
+            OverTo = 1,
+            /// <summary>
+            /// Both angle flags share the value 0x200000, so a caller cannot tell the two sides
+            /// apart from the result.
+            /// </summary>
+            Flag_Angle_GT_PI = 0x200000,
+            Flag_Angle_LT_PI = 0x200000,
+            Flag_InLine = 0x100000
+        }
+
+        /// <summary>
+        /// Convenience overload that splits the points into coordinates and packs the foot back
+        /// into a PointF.
+        /// </summary>
+        public static PosType GetPointPoisition(PointF pt, PointF pt1, PointF pt2, float allowDiff, out PointF foot)
+        {
+            float num;
+            float num2;
+            PosType pointPoisition = GetPointPoisition(pt.X, pt.Y, pt1.X, pt1.Y, pt2.X, pt2.Y, allowDiff, out num, out num2);
+            foot = new PointF(num, num2);
+            return pointPoisition;
+        }
+
+        public static PosType GetPointPoisition(float x, float y, float x1, float y1, float x2, float y2, float allowDiff, out float xFoot, out float yFoot)
+        {
+            // A negative tolerance is turned positive so every later "<= allowDiff" comparison
+            // behaves the same.
+            allowDiff = Math.Abs(allowDiff);
+            float num = x2 - x1;
+            float num2 = y2 - y1;
+            // Endpoints within tolerance of each other in both axes are treated as one point,
+            // because the general path divides by the segment length.
+            if (Math.Abs((float) num) <= allowDiff)
+            {
+                if (Math.Abs((float) num2) <= allowDiff)
+                {
+                    return WhilePt1SameAsPt2(x, y, x1, y1, x2, y2, allowDiff, out xFoot, out yFoot);
+                }
+                // The exact-vertical path is taken only when dx is exactly zero; a nearly vertical
+                // segment with nonzero dx goes through the general path.
+                if (((float) 0f) == num)
+                {
+                    return WhileVerticalToX(x, y, x1, y1, y2, allowDiff, out xFoot, out yFoot);
+                }
+            }
+            return GetAsGeneral(x, y, x1, y1, x2, y2, allowDiff, out xFoot, out yFoot);
+        }
+
+        private static PosType GetAsGeneral(float x, float y, float x1, float y1, float x2, float y2, float allowDiff, out float xFoot, out float yFoot)
+        {
+            float num = x - x1;
+            float num2 = y - y1;
+            // Squared distance from pt1 to the point, reused in the law of cosines below.
+            float num3 = (num * num) + (num2 * num2);
+            float d = (float) Math.Sqrt((double) num3);
+            // A point within tolerance of pt1 returns early, before d, which can be zero here, is
+            // used as a divisor.
+            if ((Math.Abs(num) <= allowDiff) && (Math.Abs(num2) <= allowDiff))
+            {
+                xFoot = x;
+                yFoot = y;
+                return (PosType.Flag_InLine | PosType.IsFrom);
+            }
+            float num5 = x2 - x1;
+            float num6 = y2 - y1;
+            float num7 = (num5 * num5) + (num6 * num6);
+            float num8 = (float) Math.Sqrt((double) num7);
+            float num9 = x - x2;
+            float num10 = y - y2;
+            float num11 = (num9 * num9) + (num10 * num10);
+            Math.Sqrt((double) num11);
+            // Law of cosines gives the cosine of the angle at pt1 between the segment and the
+            // point. Example: pt1 (0,0), pt2 (4,0), point (1,1): (16 + 2 - 10) / (2 * 4 * 1.414)
+            // is about 0.707.
+            float num13 = (((num7 + num3) - num11) / ((2f * num8) * d));
+            // Rounding can push the ratio slightly past ±1, so it is clamped to the valid cosine
+            // range.
+            if (num13 > 1f)
+            {
+                num13 = 1f;
+            }
+            else if (num13 < -1f)
+            {
+                num13 = -1f;
+            }
+            Math.Acos((double) num13);
+            // Signed distance from pt1 to the foot along the segment; it is negative when the foot
+            // lies before pt1. In the example above, 1.414 * 0.707 = 1.
+            float num14 = d * num13;
+            // The foot is pt1 plus the unit direction scaled by that distance; in the example this
+            // gives (1, 0).
+            xFoot = x1 + ((num5 * num14) / num8);
+            yFoot = y1 + ((num6 * num14) / num8);
+            PosType type = TypeOfFootInLine(allowDiff, x1, y1, x2, y2, xFoot, yFoot, num8, num14, num13);
+            PosType type2 = GetAngleFlagOfLine(x, y, allowDiff, xFoot, yFoot, num5, num6, num, num2);
+            return (type | type2);
+        }
+
+        /// <summary>
+        /// Returns Flag_InLine when the point is within tolerance of its foot; otherwise it returns
+        /// a side flag from the angles of the segment and of the point, taken from pt1.
+        /// </summary>
+        private static PosType GetAngleFlagOfLine(float x, float y, float allowDiff, float xFoot, float yFoot, float x2Dif1, float y2Dif1, float xDif1, float yDif1)
+        {
+            PosType angle = PosType.Unknown;
+            if ((Math.Abs((float) (xFoot - x)) <= allowDiff) && (Math.Abs((float) (yFoot - y)) <= allowDiff))
+            {
+                angle = PosType.Flag_InLine;
+            }
+            else
+            {
+                // Atan of a ratio yields only (-π/2, π/2), so the following shifts map both angles
+                // onto 0..2π before they are compared.
+                float num = (float) Math.Atan((double) (y2Dif1 / x2Dif1));
+                if (num < 0f)
+                {
+                    num += 6.2831855f;
+                }
+                if (((float) 0f) < x2Dif1)
+                {
+                    num += 1.5707964f;
+                }
+                if (num > 6.283185307179586)
+                {
+                    num -= 6.2831855f;
+                }
+                float num2 = (float) Math.Atan((double) (yDif1 / xDif1));
+                if (num2 < 0f)
+                {
+                    num2 += 6.2831855f;
+                }
+                if (((float) 0f) < x2Dif1)
+                {
+                    num2 += 1.5707964f;
+                }
+                if (num2 > 6.283185307179586)
+                {
+                    num2 -= 6.2831855f;
+                }
+                // The angle difference is wrapped into 0..2π so that values below π and values of
+                // π or more fall on opposite sides of the segment.
+                float num3 = num2 - num;
+                if (num3 < 0f)
+                {
+                    num3 += 6.2831855f;
+                }
+                if (num3 < 3.1415926535897931)
+                {
+                    angle = PosType.Flag_Angle_LT_PI;
+                }
+                else
+                {
+                    angle = PosType.Flag_Angle_LT_PI;
+                }
+            }
+            return angle;
+        }
+
+        /// <summary>
+        /// Places the foot relative to the endpoints; an IsFrom or IsTo match takes priority over
+        /// the Over/Between checks, and both can be set when the endpoints are within tolerance of
+        /// each other.
+        /// </summary>
+        private static PosType TypeOfFootInLine(float allowDiff, float x1, float y1, float x2, float y2, float xFoot, float yFoot, float dis2To1, float disFtTo1, float cosOfAgl1)
+        {
+            PosType unknown = PosType.Unknown;
+            if ((Math.Abs((float) (xFoot - x1)) <= allowDiff) && (Math.Abs((float) (yFoot - y1)) <= allowDiff))
+            {
+                unknown |= PosType.IsFrom;
+            }
+            if ((Math.Abs((float) (xFoot - x2)) <= allowDiff) && (Math.Abs((float) (yFoot - y2)) <= allowDiff))
+            {
+                unknown |= PosType.IsTo;
+            }
+            if (PosType.Unknown == unknown)
+            {
+                // A non-positive cosine puts the foot at or behind pt1, so it counts as before the
+                // segment.
+                if (((float) 0f) < cosOfAgl1)
+                {
+                    if (disFtTo1 > dis2To1)
+                    {
+                        unknown = PosType.OverTo;
+                    }
+                    else
+                    {
+                        unknown = PosType.BetweenFromTo;
+                    }
+                }
+                else
+                {
+                    unknown = PosType.OverFrom;
+                }
+            }
+            return unknown;
+        }
+
+        /// <summary>
+        /// Handles an exactly vertical segment: the foot shares pt1's X, and the Y placement comes
+        /// from the one-dimensional overload.
+        /// </summary>
+        private static PosType WhileVerticalToX(float x, float y, float x1, float y1, float y2, float allowDiff, out float xFoot, out float yFoot)
+        {
+            xFoot = x1;
+            PosType type = WhileVerticalToX(y, y1, y2, allowDiff, out yFoot);
+            if (Math.Abs((float) (x - xFoot)) <= allowDiff)
+            {
+                return (type | PosType.Flag_InLine);
+            }
+            // Each branch of this check adds the same flag, so the direction of the segment and
+            // the side of the point do not change the result.
+            if (y2 > y1)
+            {
+                if (x < xFoot)
+                {
+                    return (type | PosType.Flag_Angle_LT_PI);
+                }
+                return (type | PosType.Flag_Angle_LT_PI);
+            }
+            if (x > xFoot)
+            {
+                return (type | PosType.Flag_Angle_LT_PI);
+            }
+            return (type | PosType.Flag_Angle_LT_PI);
+        }
+
+        /// <summary>
+        /// Places y on the segment's Y range for either direction; endpoint matches are checked
+        /// first and also snap the foot to that endpoint.
+        /// </summary>
+        private static PosType WhileVerticalToX(float y, float y1, float y2, float allowDiff, out float yFoot)
+        {
+            PosType overTo = PosType.Unknown;
+            yFoot = y;
+            if (Math.Abs((float) (y - y1)) <= allowDiff)
+            {
+                yFoot = y1;
+                overTo = PosType.IsFrom;
+            }
+            else if (Math.Abs((float) (y - y2)) <= allowDiff)
+            {
+                yFoot = y2;
+                overTo = PosType.IsTo;
+            }
+            else if (y2 > y1)
+            {
+                if (y < y1)
+                {
+                    overTo = PosType.OverFrom;
+                }
+                else if (y > y2)
+                {
+                    overTo = PosType.OverTo;
+                }
+                else
+                {
+                    overTo = PosType.BetweenFromTo;
+                }
+            }
+            else if (y > y1)
+            {
+                overTo = PosType.OverFrom;
+            }
+            else if (y < y2)
+            {
+                overTo = PosType.OverTo;
+            }
+            else
+            {
+                overTo = PosType.BetweenFromTo;
+            }
+            return overTo;
+        }
+
+        /// <summary>
+        /// Used for a degenerate segment: a point within tolerance of it gets every position flag
+        /// with the midpoint as foot; any other point gets Unknown and a (0,0) foot that callers
+        /// must not use as a real point.
+        /// </summary>
+        private static PosType WhilePt1SameAsPt2(float x, float y, float x1, float y1, float x2, float y2, float allowDiff, out float xFoot, out float yFoot)
+        {
+            if ((Math.Abs((float) (x - x1)) <= allowDiff) && (Math.Abs((float) (y - y1)) <= allowDiff))
+            {
+                xFoot = (x1 + x2) / 2f;
+                yFoot = (y1 + y2) / 2f;
+                return (PosType.Flag_InLine | PosType.IsFrom | PosType.IsTo | PosType.BetweenFromTo);
+            }
+            xFoot = 0f;
+            yFoot = 0f;
+            return PosType.Unknown;
+        }
+
+        public static PosType GetPointPoisition(double x, double y, double x1, double y1, double x2, double y2, double allowDiff, out double xFoot, out double yFoot)
+        {
+            allowDiff = Math.Abs(allowDiff);
+            double num = x2 - x1;
+            double num2 = y2 - y1;
+            if (Math.Abs(num) <= allowDiff)
+            {
+                if (Math.Abs(num2) <= allowDiff)
+                {
+                    return WhilePt1SameAsPt2(x, y, x1, y1, x2, y2, allowDiff, out xFoot, out yFoot);
+                }
+                if (0.0 == num)
+                {
+                    return WhileVerticalToX(x, y, x1, y1, y2, allowDiff, out xFoot, out yFoot);
+                }
+            }
+            return GetAsGeneral(x, y, x1, y1, x2, y2, allowDiff, out xFoot, out yFoot);
+        }
+
+        private static PosType GetAsGeneral(double x, double y, double x1, double y1, double x2, double y2, double allowDiff, out double xFoot, out double yFoot)
+        {
+            double num = x - x1;
+            double num2 = y - y1;
+            double num3 = (num * num) + (num2 * num2);
+            double d = Math.Sqrt(num3);
+            if ((Math.Abs(num) <= allowDiff) && (Math.Abs(num2) <= allowDiff))
+            {
+                xFoot = x;
+                yFoot = y;
+                return (PosType.Flag_InLine | PosType.IsFrom);
+            }
+            double num5 = x2 - x1;
+            double num6 = y2 - y1;
+            double num7 = (num5 * num5) + (num6 * num6);
+            double num8 = Math.Sqrt(num7);
+            double num9 = x - x2;
+            double num10 = y - y2;
+            double num11 = (num9 * num9) + (num10 * num10);
+            Math.Sqrt(num11);
+            double num13 = (((num7 + num3) - num11) / (((2.0 * num8) * d)));
+            if (num13 > 1.0)
+            {
+                num13 = 1.0;
+            }
+            else if (num13 < -1.0)
+            {
+                num13 = -1.0;
+            }
+            Math.Acos(num13);
+            double num14 = d * num13;
+            xFoot = x1 + ((num5 * num14) / num8);
+            yFoot = y1 + ((num6 * num14) / num8);
+            PosType type = TypeOfFootInLine(allowDiff, x1, y1, x2, y2, xFoot, yFoot, num8, num14, num13);
+            PosType type2 = GetAngleFlagOfLine(x, y, allowDiff, xFoot, yFoot, num5, num6, num, num2);
+            return (type | type2);
+        }
+
+        private static PosType GetAngleFlagOfLine(double x, double y, double allowDiff, double xFoot, double yFoot, double x2Dif1, double y2Dif1, double xDif1, double yDif1)
+        {
+            PosType angle = PosType.Unknown;
+            if ((Math.Abs((double) (xFoot - x)) <= allowDiff) && (Math.Abs((double) (yFoot - y)) <= allowDiff))
+            {
+                angle = PosType.Flag_InLine;
+            }
+            else
+            {
+                double num = Math.Atan((double) (y2Dif1 / x2Dif1));
+                if (num < 0.0)
+                {
+                    num += 6.2831853071795862;
+                }
+                if (0.0 < x2Dif1)
+                {
+                    num += 1.5707963267948966;
+                }
+                if (num > 6.2831853071795862)
+                {
+                    num -= 6.2831853071795862;
+                }
+                double num2 = Math.Atan((double) (yDif1 / xDif1));
+                if (num2 < 0.0)
+                {
+                    num2 += 6.2831853071795862;
+                }
+                if (0.0 < x2Dif1)
+                {
+                    num2 += 1.5707963267948966;
+                }
+                if (num2 > 6.2831853071795862)
+                {
+                    num2 -= 6.2831853071795862;
+                }
+                double num3 = num2 - num;
+                if (num3 < 0.0)
+                {
+                    num3 += 6.2831853071795862;
+                }
+                if (num3 < 3.1415926535897931)
+                {
+                    angle = PosType.Flag_Angle_LT_PI;
+                }
+                else
+                {
+                    angle = PosType.Flag_Angle_LT_PI;
+                }
+            }
+            return angle;
+        }
+
+        private static PosType TypeOfFootInLine(double allowDiff, double x1, double y1, double x2, double y2, double xFoot, double yFoot, double dis2To1, double disFtTo1, double cosOfAgl1)
+        {
+            PosType unknown = PosType.Unknown;
+            if ((Math.Abs((double) (xFoot - x1)) <= allowDiff) && (Math.Abs((double) (yFoot - y1)) <= allowDiff))
+            {
+                unknown |= PosType.IsFrom;
+            }
+            if ((Math.Abs((double) (xFoot - x2)) <= allowDiff) && (Math.Abs((double) (yFoot - y2)) <= allowDiff))
+            {
+                unknown |= PosType.IsTo;
+            }
+            if (PosType.Unknown == unknown)
+            {
+                if (0.0 < cosOfAgl1)
+                {
+                    if (disFtTo1 > dis2To1)
+                    {
+                        unknown = PosType.OverTo;
+                    }
+                    else
+                    {
+                        unknown = PosType.BetweenFromTo;
+                    }
+                }
+                else
+                {
+                    unknown = PosType.OverFrom;
+                }
+            }
+            return unknown;
+        }
+
+        private static PosType WhileVerticalToX(double x, double y, double x1, double y1, double y2, double allowDiff, out double xFoot, out double yFoot)
+        {
+            xFoot = x1;
+            PosType type = WhileVerticalToX(y, y1, y2, allowDiff, out yFoot);
+            if (Math.Abs((double) (x - xFoot)) <= allowDiff)
+            {
+                return (type | PosType.Flag_InLine);
+            }
+            if (y2 > y1)
+            {
+                if (x < xFoot)
+                {
+                    return (type | PosType.Flag_Angle_LT_PI);
+                }
+                return (type | PosType.Flag_Angle_LT_PI);
+            }
+            if (x > xFoot)
+            {
+                return (type | PosType.Flag_Angle_LT_PI);
+            }
+            return (type | PosType.Flag_Angle_LT_PI);
+        }
+
+        private static PosType WhileVerticalToX(double y, double y1, double y2, double allowDiff, out double yFoot)
+        {
+            PosType overTo = PosType.Unknown;
+            yFoot = y;
+            if (Math.Abs((double) (y - y1)) <= allowDiff)
+            {
+                yFoot = y1;
+                overTo = PosType.IsFrom;
+            }
+            else if (Math.Abs((double) (y - y2)) <= allowDiff)
+            {
+                yFoot = y2;
+                overTo = PosType.IsTo;
+            }
+            else if (y2 > y1)
+            {
+                if (y < y1)
+                {
+                    overTo = PosType.OverFrom;
+                }
+                else if (y > y2)
+                {
+                    overTo = PosType.OverTo;
+                }
+                else
+                {
+                    overTo = PosType.BetweenFromTo;
+                }
+            }
+            else if (y > y1)
+            {
+                overTo = PosType.OverFrom;
+            }
+            else if (y < y2)
+            {
+                overTo = PosType.OverTo;
+            }
+            else
+            {
+                overTo = PosType.BetweenFromTo;
+            }
+            return overTo;
+        }
+
+        private static PosType WhilePt1SameAsPt2(double x, double y, double x1, double y1, double x2, double y2, double allowDiff, out double xFoot, out double yFoot)
+        {
+            if ((Math.Abs((double) (x - x1)) <= allowDiff) && (Math.Abs((double) (y - y1)) <= allowDiff))
+            {
+                xFoot = (x1 + x2) / 2.0;
+                yFoot = (y1 + y2) / 2.0;
+                return (PosType.Flag_InLine | PosType.IsFrom | PosType.IsTo | PosType.BetweenFromTo);
+            }
+            xFoot = 0.0;
+            yFoot = 0.0;
+            return PosType.Unknown;
+        }
+    }
+}
