@@ -191,6 +191,13 @@ namespace Garveren.Fenvazo.Loggable
     }
 
     /// <summary>
+    /// 表示一个可读取自身日志的日志记录器的接口
+    /// </summary>
+    public interface IReadableLog : ILoggable, IReadable
+    {
+    }
+
+    /// <summary>
     /// 表述异步查询日志的回调类型
     /// </summary>
     /// <param name="sender">日志读取器</param>
