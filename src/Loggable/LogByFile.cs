@@ -75,8 +75,8 @@ namespace Garveren.Fenvazo.Loggable
             // them when picking the caller's code position.
             exceptNS = typeof(LogWriter).FullName + ".";
             logDir = GetLogDir();
-            //用于分割以"\r\n   "隔开的堆栈日志
-            regexTrace = new Regex(@"\r\n   ");
+            //用于分割以换行和"at "隔开的堆栈日志(.NET为"\r\n   at "，Mono为"\n  at ")
+            regexTrace = new Regex(@"\r?\n\s*at ");
             this.logLevel = logLevel;
             // A semaphore rather than a lock because Lock and Unlock can be called from different
             // threads (writer thread, reader thread, ReCreate).
@@ -337,14 +337,14 @@ namespace Garveren.Fenvazo.Loggable
         {
             try
             {
-                // Splits the current stack trace into frames, at most 8 pieces. Indexes 0 to 4 are
-                // skipped as the frames of the logging call path itself, and the first frame
-                // outside exceptNS becomes the position line.
+                // Splits the current stack trace into frames, at most 8 pieces, each without its
+                // "at ". Index 0 is Environment.get_StackTrace; the first later frame outside
+                // LogByFile and exceptNS is the caller and becomes the position line.
                 string[] tk = regexTrace.Split(Environment.StackTrace, 8);
                 string time = "";
-                for (int i = 5; i < tk.Length; i++)
+                for (int i = 1; i < tk.Length; i++)
                 {
-                    if (!tk[i].StartsWith(exceptNS, StringComparison.Ordinal))
+                    if (!tk[i].StartsWith(exceptNS, StringComparison.Ordinal) && !tk[i].StartsWith(typeof(LogByFile).FullName + ".", StringComparison.Ordinal))
                     {
                         if (tk[i].EndsWith("\n", StringComparison.Ordinal))
                         {
@@ -542,9 +542,10 @@ namespace Garveren.Fenvazo.Loggable
                     if (read > 0) fs1.Write(bytes, 0, read);
                 }
             }
-            // The live file is truncated in place instead of renamed, so the open writer and its
-            // handle stay valid.
-            logWriter.BaseStream.SetLength(0);
+            // The live file is reopened empty in place instead of renamed: a stream opened in
+            // Append mode cannot be truncated back over the data it found.
+            logWriter.Close();
+            logWriter = new StreamWriter(File.Open(LogFileName, FileMode.Create, FileAccess.Write, FileShare.Read), Encoding.Default);
         }
         /// <summary>确定路径可用，如果未指定文件名，则使用程序目录下的log子目录，文件名为entry的主名加".log"扩展名</summary>
         /// <returns>返回路径的可用性，只要所在目录可以创建则允许创建</returns>
