@@ -275,9 +275,9 @@ namespace Garveren.Fenvazo.Forms
                 // Must be set before AsyncQuery so the reader splits results into pages of the
                 // selected size.
                 logReader.OnePageCount = (int)cmbPageLines.SelectedItem;
-                // AsyncQuery returning false keeps the panel enabled and leaves btnQuery as it
-                // was; true disables the panel until the callback re-enables it.
-                bool disQuery = !logReader.AsyncQuery(param, QueryCallback);
+                // AsyncQuery returning false keeps the panel and btnQuery enabled; true disables
+                // the panel until the callback re-enables it.
+                bool disQuery = logReader.AsyncQuery(param, QueryCallback);
                 EnableQuery(disQuery, !disQuery);
             }
             catch (Exception ex)
