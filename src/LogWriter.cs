@@ -12,7 +12,7 @@ namespace Garveren.Fenvazo
         /// <summary>
         /// 实际记录日志的对象：entry目录下log子目录里以entry文件名为主名的日志文件，级别由"LogLevel"开关设置
         /// </summary>
-        public static ILoggable InnerLog { get; private set; } = new LogByFile();
+        public static ILoggable InnerLog { get; } = new LogByFile();
 
         /// <summary>记录一条异常消息，日志级别低于<see cref="TraceLevel.Error"/>时不记录</summary>
         /// <param name="sMessage">消息的详细说明</param>

@@ -338,13 +338,14 @@ namespace Garveren.Fenvazo.Loggable
             try
             {
                 // Splits the current stack trace into frames, at most 8 pieces, each without its
-                // "at ". Index 0 is Environment.get_StackTrace; the first later frame outside
-                // LogByFile and exceptNS is the caller and becomes the position line.
+                // "at ". The caller is the first frame that is not Environment's own (one on Mono,
+                // two on .NET), LogByFile's or exceptNS's, and becomes the position line.
                 string[] tk = regexTrace.Split(Environment.StackTrace, 8);
                 string time = "";
                 for (int i = 1; i < tk.Length; i++)
                 {
-                    if (!tk[i].StartsWith(exceptNS, StringComparison.Ordinal) && !tk[i].StartsWith(typeof(LogByFile).FullName + ".", StringComparison.Ordinal))
+                    if (!tk[i].StartsWith("System.Environment.", StringComparison.Ordinal) && !tk[i].StartsWith(exceptNS, StringComparison.Ordinal)
+                        && !tk[i].StartsWith(typeof(LogByFile).FullName + ".", StringComparison.Ordinal))
                     {
                         if (tk[i].EndsWith("\n", StringComparison.Ordinal))
                         {
