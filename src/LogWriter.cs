@@ -14,6 +14,12 @@ namespace Garveren.Fenvazo
         /// </summary>
         public static ILoggable InnerLog { get; } = new LogByFile();
 
+        /// <summary>进程退出时释放<see cref="InnerLog"/>，把尚未写入的日志及结束标记写入文件</summary>
+        static LogWriter()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => InnerLog.Dispose();
+        }
+
         /// <summary>记录一条异常消息，日志级别低于<see cref="TraceLevel.Error"/>时不记录</summary>
         /// <param name="sMessage">消息的详细说明</param>
         /// <param name="exp">当前错误的异常信息对象</param>

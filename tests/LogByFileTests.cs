@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Garveren.Fenvazo.Loggable;
 using Xunit;
 
@@ -77,6 +78,65 @@ namespace Garveren.Fenvazo.Tests
             TestUtil.WaitFor(path, "after");
             Assert.True(new FileInfo(path).Length < 1000);
             log.Dispose();
+        }
+
+        [Fact]
+        public void StartingOnALogPastMaxFileSizeBacksItUpAndStartsAfresh()
+        {
+            string path = TestUtil.TempFile();
+            File.WriteAllText(path, new string('x', 11 * 1024 * 1024));
+            LogByFile log = null;
+            var start = new Thread(() => log = new LogByFile(TraceLevel.Verbose, path, true));
+            start.Start();
+            Assert.True(start.Join(10000), "the constructor hangs");
+            log.LogInfo("new");
+            TestUtil.WaitFor(path, "new");
+            log.Dispose();
+
+            Assert.Equal(11 * 1024 * 1024, new FileInfo(path + ".bak1").Length);
+            string[] lines = File.ReadAllLines(path);
+            Assert.StartsWith("*************Application start. ", lines[0]);
+            Assert.Equal("[信息]new", lines[2]);
+        }
+
+        [Fact]
+        public void DisposeRightAfterLoggingWritesEveryEntryWholeThenTheEndLine()
+        {
+            // Logged from a new thread, whose short stack makes each call quick, as in a small program.
+            string[] paths = Enumerable.Range(0, 100).Select(r => TestUtil.TempFile()).ToArray();
+            var writer = new Thread(() =>
+            {
+                foreach (string path in paths)
+                    using (var log = new LogByFile(TraceLevel.Verbose, path, false))
+                        for (int i = 0; i < 50; i++) log.LogInfo("m" + i);
+            });
+            writer.Start();
+            writer.Join();
+            foreach (string path in paths)
+            {
+                string[] lines = File.ReadAllLines(path);
+                Assert.Equal(Enumerable.Range(0, 50).Select(i => "[信息]m" + i), lines.Where(l => l.StartsWith("[")));
+                Assert.All(lines.Skip(1).Where(l => !l.StartsWith("[")).Take(50), l => Assert.Matches(TimeLine, l));
+                Assert.Equal("本次日志结束", lines[101]);
+            }
+        }
+
+        [Fact]
+        public void EntriesLoggedFromManyThreadsAllReachTheFileOnce()
+        {
+            string path = TestUtil.TempFile();
+            var log = new LogByFile(TraceLevel.Verbose, path, false);
+            var threads = Enumerable.Range(0, 8).Select(t => new Thread(() =>
+            {
+                for (int i = 0; i < 2000; i++) log.LogInfo(t + "-" + i);
+            })).ToList();
+            threads.ForEach(t => t.Start());
+            threads.ForEach(t => t.Join());
+            log.Dispose();
+
+            string[] entries = File.ReadAllLines(path).Where(l => l.StartsWith("[信息]")).ToArray();
+            Assert.Equal(16000, entries.Distinct().Count());
+            Assert.Equal(16000, entries.Length);
         }
     }
 }

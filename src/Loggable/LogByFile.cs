@@ -312,20 +312,20 @@ namespace Garveren.Fenvazo.Loggable
                             Lock();
                             locked = true;
                         }
-                        logWriter.WriteLine(logQueue.Dequeue());
+                        lock (logQueue) logWriter.WriteLine(logQueue.Dequeue());
                         read = true;
                     }
                     // A single Flush per batch keeps disk writes down while still making each
                     // batch visible to readers.
                     if (read) logWriter.Flush();
+                    // The size check runs while the batch's lock is still held, because
+                    // BackupIfRequired expects its caller to hold the file lock.
+                    if (read) BackupIfRequired();
                 }
                 catch (Exception) { }
                 finally {
                     if (locked) Unlock();
                 }
-                // The size check runs after the lock is released, because BackupIfRequired takes
-                // the same lock itself.
-                if (read) BackupIfRequired();
             }
         }
         #endregion
@@ -365,7 +365,7 @@ namespace Garveren.Fenvazo.Loggable
                     }
                 }
                 // If no caller frame is found, time stays empty and the entry has no time line.
-                logQueue.Enqueue(string.Format("{0}{1}{2}", time, sHeader, sMessage)); ;
+                lock (logQueue) logQueue.Enqueue(string.Format("{0}{1}{2}", time, sHeader, sMessage)); ;
                 resetEvent.Set();
             }
             catch (Exception) { }
@@ -457,11 +457,13 @@ namespace Garveren.Fenvazo.Loggable
             //确认正确的文件名
             if (!Prepare()) return false;
             // Runs before the file is opened, so an oversized existing file is rotated first and
-            // then appended to or overwritten.
+            // the live file then starts afresh.
             BackupIfRequired();
             //创建
             try
             {
+                // A backup above reopens the live file, so that writer is closed before fileMode opens it.
+                if (logWriter != null) logWriter.Close();
                 // FileShare.Read lets the reader open the file while it is being written;
                 // Encoding.Default must match the encoding the reader uses.
                 logWriter = new StreamWriter(File.Open(LogFileName, fileMode, FileAccess.Write, FileShare.Read), Encoding.Default);
@@ -500,16 +502,8 @@ namespace Garveren.Fenvazo.Loggable
                         moveto = moveFrom;
                     }
                     // The copy and the truncation must not interleave with the writer thread's
-                    // WriteLine, so both happen under the file lock.
-                    Lock();
-                    try
-                    {
-                        BackFileByCopy(backupname);
-                    }
-                    finally
-                    {
-                        Unlock();
-                    }
+                    // WriteLine, so the callers (WriteProc, ReCreate) hold the file lock.
+                    BackFileByCopy(backupname);
                 }
             }
             catch (Exception) { }
@@ -545,7 +539,7 @@ namespace Garveren.Fenvazo.Loggable
             }
             // The live file is reopened empty in place instead of renamed: a stream opened in
             // Append mode cannot be truncated back over the data it found.
-            logWriter.Close();
+            if (logWriter != null) logWriter.Close();
             logWriter = new StreamWriter(File.Open(LogFileName, FileMode.Create, FileAccess.Write, FileShare.Read), Encoding.Default);
         }
         /// <summary>确定路径可用，如果未指定文件名，则使用程序目录下的log子目录，文件名为entry的主名加".log"扩展名</summary>
@@ -603,15 +597,16 @@ namespace Garveren.Fenvazo.Loggable
         {
             if (!disposed)
             {
+                Lock();
                 try
                 {
                     if (logWriter != null)
                     {
-                        // Entries still queued are written here on the disposing thread, without
-                        // the file lock.
+                        // Entries still queued are written here on the disposing thread, under the
+                        // file lock, so the writer thread's batch is finished first.
                         while (logQueue.Count > 0)
                         {
-                            logWriter.WriteLine(logQueue.Dequeue());
+                            lock (logQueue) logWriter.WriteLine(logQueue.Dequeue());
                         }
                         // The end marker has no "[" header, so the reader appends it as an extra
                         // line to the last entry's content.
@@ -621,6 +616,7 @@ namespace Garveren.Fenvazo.Loggable
                     }
                 }
                 catch{ }
+                finally { Unlock(); }
                 disposed = true;
             }
         }
