@@ -74,23 +74,27 @@ namespace Garveren.Fenvazo.Tests
         }
 
         [Fact]
-        public void QueueBeforeStartThrowsAndStartAgainGoesOnWithWhatIsLeft()
+        public void QueueBeforeStartThrowsAndStopThenStartHandlesEachItemLeftOnceInOrder()
         {
             var got = new List<int>();
             var release = new ManualResetEvent(false);
             var firstStarted = new ManualResetEvent(false);
-            var firstEnded = new ManualResetEvent(false);
             var lastDone = new ManualResetEvent(false);
-            var queue = new AsyncQueue<int>(n =>
+            AsyncQueue<int> queue = null;
+            queue = new AsyncQueue<int>(n =>
             {
                 if (n == 1)
                 {
                     firstStarted.Set();
                     release.WaitOne();
                 }
-                got.Add(n);
-                if (n == 1) firstEnded.Set();
-                if (n == 3) lastDone.Set();
+                lock (got) got.Add(n);
+                if (n == 3)
+                {
+                    // A handler may stop its own queue.
+                    queue.Stop();
+                    lastDone.Set();
+                }
                 return true;
             });
             Assert.Throws<Exception>(() => queue.Queue(0));
@@ -100,17 +104,13 @@ namespace Garveren.Fenvazo.Tests
             queue.Queue(2);
             queue.Queue(3);
             Assert.True(firstStarted.WaitOne(5000));
+            new Thread(() => { Thread.Sleep(200); release.Set(); }).Start();
+            // The stopped thread ends after its current item; the new one goes on with the rest.
             queue.Stop();
-            Assert.Throws<Exception>(() => queue.Queue(4));
-            release.Set();
-            Assert.True(firstEnded.WaitOne(5000));
-            // The stopped thread ends after its current item and leaves the rest.
-            Thread.Sleep(300);
-            Assert.Equal(new[] { 1 }, got);
-
             queue.Start(ThreadPriority.Normal);
             Assert.True(lastDone.WaitOne(5000));
-            queue.Stop();
+            Thread.Sleep(100);
+            Assert.False(queue.Running);
             Assert.Equal(new[] { 1, 2, 3 }, got);
         }
 

@@ -65,5 +65,23 @@ namespace Garveren.Fenvazo.Tests
                 Assert.Equal("again", tips.Text);
             }
         }
+
+        [Fact]
+        public void MessageFormShowsWorkerMessagesOnItsOwnThreadAndHidesThemselfAfterTheInterval()
+        {
+            using (var form = new MessageForm(null))
+            {
+                form.AutoHidenSeconds = 1;
+                var tips = TestUtil.Find<Label>(form, "labTips");
+                var worker = new Thread(() => form.DisplayFirst("from worker"));
+                worker.Start();
+                worker.Join();
+                TestUtil.Until(() => form.Visible && tips.Text == "from worker");
+                TestUtil.Until(() => !form.Visible, 5000);
+
+                form.DisplayNext("from ui");
+                TestUtil.Until(() => form.Visible && tips.Text == "from ui");
+            }
+        }
     }
 }

@@ -134,5 +134,25 @@ namespace Garveren.Fenvazo.Tests
                 Assert.Equal(DateTime.MaxValue, to);
             }
         }
+
+        [Fact]
+        public void UnlimitedReadsBackAndCountsWhileTheFormIsHidden()
+        {
+            using (var form = new Form())
+            {
+                var picker = new DateRangePicker();
+                form.Controls.Add(picker);
+                picker.UsingUnlimited = true;
+                Assert.True(picker.UsingUnlimited);
+                picker.SelectedTime = Select.Unlimited;
+                // As on a dialog that the user closed after picking the option.
+                form.Show();
+                form.Hide();
+                DateTime from, to;
+                Assert.True(picker.GetDateRange(out from, out to));
+                Assert.Equal(DateTime.MinValue, from);
+                Assert.Equal(DateTime.MaxValue, to);
+            }
+        }
     }
 }

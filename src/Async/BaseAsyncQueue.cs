@@ -72,8 +72,7 @@ namespace Garveren.Fenvazo.Async
         /// </summary>
         ~BaseAsyncQueue()
         {
-            // Only clears the running flag and signals the thread; it does not wait for the thread
-            // to end.
+            // Clears the running flag and signals the thread, and waits for it to end as Stop does.
             Stop();
         }
         /// <summary>
@@ -130,7 +129,9 @@ namespace Garveren.Fenvazo.Async
                 running = false;
                 // 发布信号通知线程阻塞结束
                 waitHandle.Set();
-                // No join: the old thread may still be running after Stop returns.
+                // Called from another thread, Stop waits for the old thread to end, so a Start right
+                // after it leaves one thread on the queue. A handler's own Stop does not wait.
+                if (thread != Thread.CurrentThread) thread.Join();
                 thread = null;
             }
         }

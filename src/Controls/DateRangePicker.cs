@@ -77,6 +77,8 @@ namespace Garveren.Fenvazo.Controls
         /// instead, so a user's click does not change it.
         /// </summary>
         private EnumSelectTime selTime = EnumSelectTime.SelfDefine;
+        /// <summary>UsingUnlimited's value, kept apart from Visible, which reads false while a parent is hidden</summary>
+        private bool usingUnlimited = false;
         #endregion
 
         public DateRangePicker()
@@ -90,7 +92,7 @@ namespace Garveren.Fenvazo.Controls
             this.cmbQuarter.SelectedIndex = 0;
             this.cmbMonth.SelectedIndex = 0;
             // The unlimited option is hidden by default. GetDateRange honours it only while
-            // UsingUnlimited shows it.
+            // UsingUnlimited is set.
             this.rdBtnUnlimit.Visible = false;
             // This must follow InitializeComponent because the setter moves the designer-created
             // controls. 6 is inside the accepted range, so the layout is redone.
@@ -182,8 +184,8 @@ namespace Garveren.Fenvazo.Controls
         [Description("是否显示不限时间")]
         public bool UsingUnlimited
         {
-            get { return rdBtnUnlimit.Visible; }
-            set { rdBtnUnlimit.Visible = value; }
+            get { return usingUnlimited; }
+            set { rdBtnUnlimit.Visible = usingUnlimited = value; }
         }
         #endregion
 
@@ -198,7 +200,7 @@ namespace Garveren.Fenvazo.Controls
             // Every returned to is stretched to the last millisecond of its day by the finally
             // block. Only the unlimited range returns before it, which keeps MaxValue away from
             // AddDays, where it would overflow.
-            if (rdBtnUnlimit.Visible && rdBtnUnlimit.Checked)
+            if (usingUnlimited && rdBtnUnlimit.Checked)
             {
                 from = DateTime.MinValue;
                 to = DateTime.MaxValue;

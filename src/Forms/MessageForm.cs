@@ -20,10 +20,13 @@ namespace Garveren.Fenvazo.Forms
         public MessageForm(Form owner)
         {
             // This is set before InitializeComponent. The designer's 60000 ms interval is replaced
-            // on every DisplayNext while this is above 0; at 0 the timer is never started.
+            // on every message shown while this is above 0; at 0 the timer is never started.
             this.AutoHidenSeconds = 10;
             InitializeComponent();
             this.Owner = owner;
+            // The window is made here, on the creating UI thread, so InvokeRequired is true on a
+            // worker even before the first message.
+            this.CreateHandle();
         }
         private Timer hidenTimer;
 
@@ -40,15 +43,6 @@ namespace Garveren.Fenvazo.Forms
         {
             if (this.showFirsted)
             {
-                //重置提示时间
-                if (this.AutoHidenSeconds > 0)
-                {
-                    // Turning the timer off and on restarts it, so each new message postpones the
-                    // auto-hide.
-                    this.hidenTimer.Enabled = false;
-                    this.hidenTimer.Interval = this.AutoHidenSeconds * 1000;
-                    this.hidenTimer.Enabled = true;
-                }
                 //发送消息显示
                 TipsEventArgs e = new TipsEventArgs(msg);
                 //
@@ -92,6 +86,15 @@ namespace Garveren.Fenvazo.Forms
                     {
                         //显示消息本身
                         if (showFirsted && !Visible) base.Show(); //需要手动显示
+                        //重置提示时间
+                        if (this.AutoHidenSeconds > 0)
+                        {
+                            // Turning the timer off and on restarts it, on the UI thread where it
+                            // ticks, so each new message postpones the auto-hide.
+                            this.hidenTimer.Enabled = false;
+                            this.hidenTimer.Interval = this.AutoHidenSeconds * 1000;
+                            this.hidenTimer.Enabled = true;
+                        }
                         //更新并刷新标签
                         labTips.Text = e.Message;
                         labTips.Refresh();
