@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using Garveren.Fenvazo.Async;
+using Garveren.Fenvazo.Loggable;
 using Xunit;
 
 namespace Garveren.Fenvazo.Tests
@@ -112,6 +113,36 @@ namespace Garveren.Fenvazo.Tests
             Thread.Sleep(100);
             Assert.False(queue.Running);
             Assert.Equal(new[] { 1, 2, 3 }, got);
+        }
+
+        [Fact]
+        public void LoglessQueueStopThenStartHandlesEachItemLeftOnceInOrder()
+        {
+            var got = new List<string>();
+            var release = new ManualResetEvent(false);
+            var firstStarted = new ManualResetEvent(false);
+            var lastDone = new ManualResetEvent(false);
+            var queue = new AsyncQueueLogless((sender, e) =>
+            {
+                if (e.Message == "1")
+                {
+                    firstStarted.Set();
+                    release.WaitOne();
+                }
+                lock (got) got.Add(e.Message);
+                if (e.Message == "3") lastDone.Set();
+            });
+            queue.Start(ThreadPriority.Normal);
+            foreach (string m in new[] { "1", "2", "3" })
+                queue.Queue(new LogMessageEventArgs(EnumLogMessageLevel.Information, m));
+            Assert.True(firstStarted.WaitOne(5000));
+            new Thread(() => { Thread.Sleep(200); release.Set(); }).Start();
+            queue.Stop();
+            queue.Start(ThreadPriority.Normal);
+            Assert.True(lastDone.WaitOne(5000));
+            Thread.Sleep(100);
+            queue.Dispose();
+            Assert.Equal(new[] { "1", "2", "3" }, got);
         }
 
         [Fact]

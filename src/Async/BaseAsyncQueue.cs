@@ -35,6 +35,8 @@ namespace Garveren.Fenvazo.Async
         private volatile AutoResetEvent waitHandle;
         // 异步队列内部维护的实际队列
         private volatile Queue<T> queue = new Queue<T>();
+        // Clear 的次数，处理期间被清除的数据不再出队
+        private volatile int clears = 0;
 
         /// <summary>
         /// 默认的队列名
@@ -81,6 +83,7 @@ namespace Garveren.Fenvazo.Async
         public void Dispose()
         {
             Stop();
+            waitHandle.Close();
         }
 
         /// <summary>
@@ -156,7 +159,10 @@ namespace Garveren.Fenvazo.Async
         public void Clear()
         {
             lock (queue)
+            {
                 queue.Clear();
+                ++clears;
+            }
         }
 
         /// <summary>
@@ -172,6 +178,7 @@ namespace Garveren.Fenvazo.Async
             // when the item is dropped.
             int tryTimes = 0;
             T curData = default(T);
+            int seenClears = 0;
             while (running)
             {
                 // 等待队列线程的信号量
@@ -213,6 +220,7 @@ namespace Garveren.Fenvazo.Async
                     // Peeks without removing, so the item stays at the head while it is handled
                     // and remains there to retry on failure.
                     curData = queue.First();
+                    seenClears = clears;
                 }
 
                 // 将数据发送给数据处理者
@@ -231,12 +239,14 @@ namespace Garveren.Fenvazo.Async
                 }
                 finally
                 {
-                    if (procResult)
+                    // An item cleared while it was handled is gone already; it neither leaves the
+                    // queue again nor counts a failure against the new head.
+                    if (procResult || seenClears != clears)
                     {
                         tryTimes = 0;
                         lock (queue)
                         {
-                            if (queue.Count > 0)
+                            if (queue.Count > 0 && seenClears == clears)
                                 queue.Dequeue();
                         }
                     }

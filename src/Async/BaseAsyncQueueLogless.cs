@@ -35,6 +35,8 @@ namespace Garveren.Fenvazo.Async
         private volatile AutoResetEvent waitHandle;
         // 异步队列内部维护的实际队列
         private volatile Queue<T> queue = new Queue<T>();
+        // Clear 的次数，处理期间被清除的数据不再出队
+        private volatile int clears = 0;
 
         /// <summary>
         /// 默认的队列名
@@ -72,8 +74,7 @@ namespace Garveren.Fenvazo.Async
         /// </summary>
         ~BaseAsyncQueueLogless()
         {
-            // Only clears the running flag and signals the thread; it does not wait for the thread
-            // to end.
+            // Clears the running flag and signals the thread, and waits for it to end as Stop does.
             Stop();
         }
         /// <summary>
@@ -82,6 +83,7 @@ namespace Garveren.Fenvazo.Async
         public void Dispose()
         {
             Stop();
+            waitHandle.Close();
         }
 
         /// <summary>
@@ -132,7 +134,9 @@ namespace Garveren.Fenvazo.Async
                 running = false;
                 // 发布信号通知线程阻塞结束
                 waitHandle.Set();
-                // No join: the old thread may still be running after Stop returns.
+                // Called from another thread, Stop waits for the old thread to end, so a Start right
+                // after it leaves one thread on the queue. A handler's own Stop does not wait.
+                if (thread != Thread.CurrentThread) thread.Join();
                 thread = null;
             }
         }
@@ -157,7 +161,10 @@ namespace Garveren.Fenvazo.Async
         public void Clear()
         {
             lock (queue)
+            {
                 queue.Clear();
+                ++clears;
+            }
         }
 
         /// <summary>
@@ -173,6 +180,7 @@ namespace Garveren.Fenvazo.Async
             // when the item is dropped.
             int tryTimes = 0;
             T curData = default(T);
+            int seenClears = 0;
             while (running)
             {
                 // 等待队列线程的信号量
@@ -214,6 +222,7 @@ namespace Garveren.Fenvazo.Async
                     // Peeks without removing, so the item stays at the head while it is handled
                     // and is still there to retry if handling fails.
                     curData = queue.First();
+                    seenClears = clears;
                 }
 
                 // 将数据发送给数据处理者
@@ -233,12 +242,14 @@ namespace Garveren.Fenvazo.Async
                     // procResult starts true and a thrown exception does not change it. A handler
                     // that throws is therefore treated as success and its item is removed without
                     // retry.
-                    if (procResult)
+                    // An item cleared while it was handled is gone already; it neither leaves the
+                    // queue again nor counts a failure against the new head.
+                    if (procResult || seenClears != clears)
                     {
                         tryTimes = 0;
                         lock (queue)
                         {
-                            if (queue.Count > 0)
+                            if (queue.Count > 0 && seenClears == clears)
                                 queue.Dequeue();
                         }
                     }
