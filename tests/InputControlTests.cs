@@ -184,6 +184,14 @@ namespace Garveren.Fenvazo.Tests
                 Assert.False(helper.PreFilterMessage(ref m));
                 m = Message.Create(text.Handle, 0x101, (IntPtr)(int)Keys.Return, IntPtr.Zero);
                 Assert.False(helper.PreFilterMessage(ref m));
+                using (var other = new Form())
+                {
+                    // Enter on another form is left to it.
+                    var box = new TextBox();
+                    other.Controls.Add(box);
+                    m = KeyDown(box, Keys.Return);
+                    Assert.False(helper.PreFilterMessage(ref m));
+                }
 
                 // The application's filters, as Mono keeps them.
                 var filters = (IList)typeof(Application).GetField("message_filters", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);

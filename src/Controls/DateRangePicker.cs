@@ -474,6 +474,7 @@ namespace Garveren.Fenvazo.Controls
             // txtTo
             // 
             this.txtTo.CustomFormat = "yyyy-MM-dd";
+            this.txtTo.Enabled = false;
             this.txtTo.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.txtTo.Location = new System.Drawing.Point(192, 63);
             this.txtTo.Name = "txtTo";
@@ -483,6 +484,7 @@ namespace Garveren.Fenvazo.Controls
             // txtFrom
             // 
             this.txtFrom.CustomFormat = "yyyy-MM-dd";
+            this.txtFrom.Enabled = false;
             this.txtFrom.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.txtFrom.Location = new System.Drawing.Point(56, 63);
             this.txtFrom.Name = "txtFrom";

@@ -68,9 +68,12 @@ namespace Garveren.Fenvazo.Controls
                 {
                     Keys modifilerKeys = Control.ModifierKeys;
                     Control ctrl = Control.FromHandle(m.HWnd);
+                    // Only Enter inside the base control is taken, so other forms and dialogs keep
+                    // it.
+                    Control owner = Control.FromChildHandle(m.HWnd);
                     // Buttons keep Enter so it still clicks them. Controls in the exception list
                     // keep it too, for example to allow typing new lines.
-                    if (!(ctrl is Button) && !this.exceptCtrls.Contains(ctrl))
+                    if (!(ctrl is Button) && !this.exceptCtrls.Contains(ctrl) && owner != null && (owner == baseCtrl || baseCtrl.Contains(owner)))
                     {//非button，非例外控件
                         // Returning true swallows the Enter, and the sent Tab moves focus as if
                         // Tab had been pressed.

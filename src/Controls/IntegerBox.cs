@@ -83,8 +83,9 @@ namespace Garveren.Fenvazo.Controls
         [System.ComponentModel.Description("该控件对应的UInt32值")]
         public UInt32 _UIntValue
         {
-            // A negative Int32 wraps in the unchecked cast: "-1" reads as 4294967295.
-            get { return (UInt32)_IntValue; }
+            // Read through Int64, so values above Int32.MaxValue keep their number. A negative
+            // value wraps in the unchecked cast: "-1" reads as 4294967295.
+            get { return (UInt32)_LongValue; }
         }
 
         [System.ComponentModel.Bindable(true)]
@@ -205,8 +206,9 @@ namespace Garveren.Fenvazo.Controls
                 {
                     if (char.IsDigit(str[i]))
                         continue;
-                    // A non-digit is allowed only when it is a '-' at index 0.
-                    if (i != 0 || str[0] != '-')
+                    // A non-digit is allowed only when it is a '-' at index 0 and negatives are
+                    // allowed.
+                    if (i != 0 || str[0] != '-' || !this._AllowNegatived)
                     {//回退 
                         rollback = true;
                         // Assigning Text raises TextChanged again, and rollback stops that call

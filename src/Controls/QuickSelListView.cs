@@ -121,8 +121,8 @@ namespace Garveren.Fenvazo.Controls
         }
 
         /// <summary>
-        /// Exceptions thrown by subscribers are swallowed, so a failing handler leaves the list
-        /// open and shows no error.
+        /// Exceptions thrown by subscribers are logged through LogWriter and go no further, so a
+        /// failing handler leaves the list open.
         /// </summary>
         private void NotifySelectEvent(ListViewItem item)
         {
@@ -133,7 +133,7 @@ namespace Garveren.Fenvazo.Controls
                     OnSelectSpecialItem(this, new QuickSelListViewSelectEventArgs(item));
                 }
             }
-            catch (Exception) { }            
+            catch (Exception e) { LogWriter.LogException("处理选择事件时出现异常", e); }
         }
 
         private void NotifyDeleteEvent(ListViewItem item)
@@ -159,7 +159,7 @@ namespace Garveren.Fenvazo.Controls
                     }
                 }
             }
-            catch (Exception) { }  
+            catch (Exception e) { LogWriter.LogException("处理删除事件时出现异常", e); }
         }
     }
 
