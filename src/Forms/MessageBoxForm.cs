@@ -320,6 +320,7 @@ namespace Garveren.Fenvazo.Forms
                 }
                 szf = g.MeasureString(this.tips, this.Font, rect.Width);
             }
+            g.Dispose();
             // The form only grows, never shrinks below its designed size.
             if (this.textRect.Height < rect.Height)
             {
@@ -370,6 +371,8 @@ namespace Garveren.Fenvazo.Forms
             {
                 components.Dispose();
             }
+            // The countdown timer is not in components, so it is released here.
+            if (disposing && null != this.timer) this.timer.Dispose();
             base.Dispose(disposing);
         }
         private void InitializeComponent()

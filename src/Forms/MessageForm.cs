@@ -70,8 +70,8 @@ namespace Garveren.Fenvazo.Forms
         }
         private void UpdateMessage(object sender, TipsEventArgs e)
         {
-            //只有自己的时间比hide时间新的时候才能显示
-            if (this.dspTime > this.hidenTime)
+            //只有自己的时间不早于hide时间的时候才能显示（同一时钟刻度内也算）
+            if (this.dspTime >= this.hidenTime)
             {
                 if (InvokeRequired)
                 {

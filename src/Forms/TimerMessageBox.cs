@@ -80,8 +80,9 @@ namespace Garveren.Fenvazo.Forms
             try
             {
                 // ShowDialog runs its own message loop on this worker thread, so the dialog needs
-                // no Application.Run and the thread ends only after the dialog closes.
-                d = this.form.ShowDialog();
+                // no Application.Run and the thread ends only after the dialog closes. The closed
+                // form is disposed.
+                using (this.form) d = this.form.ShowDialog();
             }
             catch (System.Exception err)
             {
@@ -101,9 +102,10 @@ namespace Garveren.Fenvazo.Forms
                     this.callback(this, new DialogResultEventArgs(d));
                 }
             }
-            catch (Exception)
+            catch (Exception err)
             {
                 //为防止回调方法出现异常，导致应用程序中断。务必捕捉所有异常
+                LogWriter.LogException("TimerMessageBox回调处理对话框结果时出现异常", err);
             }
         }
         #endregion
@@ -327,10 +329,10 @@ namespace Garveren.Fenvazo.Forms
             {
                 // The form is created inside the try, so a failure while building it is logged and
                 // turned into Abort, just like a failure while showing it.
-                MessageBoxForm form = new MessageBoxForm(showingSecs, text, caption, buttons, icon, defaultButton);
                 // When owner is null, ShowDialog picks the active window as owner, as it does for
-                // the ownerless overloads below.
-                return form.ShowDialog(owner);
+                // the ownerless overloads below. The closed form is disposed.
+                using (MessageBoxForm form = new MessageBoxForm(showingSecs, text, caption, buttons, icon, defaultButton))
+                    return form.ShowDialog(owner);
             }
             catch (System.Exception err)
             {
