@@ -11,12 +11,14 @@ namespace Garveren.Fenvazo.Tests
         // segment (0,0)-(4,0): between, before, past, on it, on each end
         [InlineData(1, 1, 0, 0, 4, 0, BetweenFromTo | Flag_Angle_LT_PI, 1, 0)]
         [InlineData(-1, 1, 0, 0, 4, 0, OverFrom | Flag_Angle_LT_PI, -1, 0)]
-        [InlineData(5, -1, 0, 0, 4, 0, OverTo | Flag_Angle_LT_PI, 5, 0)]
+        [InlineData(5, -1, 0, 0, 4, 0, OverTo | Flag_Angle_GT_PI, 5, 0)]
         [InlineData(2, 0, 0, 0, 4, 0, BetweenFromTo | Flag_InLine, 2, 0)]
         [InlineData(0, 0, 0, 0, 4, 0, IsFrom | Flag_InLine, 0, 0)]
         [InlineData(4, 0, 0, 0, 4, 0, IsTo | Flag_InLine, 4, 0)]
+        // a sloped segment, the point straight above pt1
+        [InlineData(0, 3, 0, 0, 4, 1, BetweenFromTo | Flag_Angle_LT_PI, 0.705882f, 0.176471f)]
         // a vertical segment (0,0)-(0,4), and one that runs downwards
-        [InlineData(1, 2, 0, 0, 0, 4, BetweenFromTo | Flag_Angle_LT_PI, 0, 2)]
+        [InlineData(1, 2, 0, 0, 0, 4, BetweenFromTo | Flag_Angle_GT_PI, 0, 2)]
         [InlineData(0, 5, 0, 0, 0, 4, OverTo | Flag_InLine, 0, 5)]
         [InlineData(0, -1, 0, 0, 0, 4, OverFrom | Flag_InLine, 0, -1)]
         [InlineData(0, 4, 0, 0, 0, 4, IsTo | Flag_InLine, 0, 4)]
@@ -36,6 +38,20 @@ namespace Garveren.Fenvazo.Tests
             Assert.Equal(type, LineHelper.GetPointPoisition(x, y, x1, y1, x2, y2, 0.01, out dxFoot, out dyFoot));
             Assert.Equal(xFoot, dxFoot, 6);
             Assert.Equal(yFoot, dyFoot, 6);
+        }
+
+        [Fact]
+        public void PointsOnEitherSideGetDifferentSideFlags()
+        {
+            float xFoot, yFoot;
+            const LineHelper.PosType side = Flag_Angle_GT_PI | Flag_Angle_LT_PI;
+            // a slanted segment, then a vertical one each way
+            Assert.NotEqual(LineHelper.GetPointPoisition(-1f, 1f, 0, 0, 4, 1, 0.01f, out xFoot, out yFoot) & side,
+                LineHelper.GetPointPoisition(1f, -1f, 0, 0, 4, 1, 0.01f, out xFoot, out yFoot) & side);
+            Assert.NotEqual(LineHelper.GetPointPoisition(-1f, 2f, 0, 0, 0, 4, 0.01f, out xFoot, out yFoot) & side,
+                LineHelper.GetPointPoisition(1f, 2f, 0, 0, 0, 4, 0.01f, out xFoot, out yFoot) & side);
+            Assert.NotEqual(LineHelper.GetPointPoisition(-1f, 2f, 0, 4, 0, 0, 0.01f, out xFoot, out yFoot) & side,
+                LineHelper.GetPointPoisition(1f, 2f, 0, 4, 0, 0, 0.01f, out xFoot, out yFoot) & side);
         }
 
         [Fact]

@@ -24,11 +24,11 @@ namespace Garveren.Fenvazo.Helpers
             IsTo = 0x10,
             OverTo = 1,
             /// <summary>
-            /// Both angle flags share the value 0x200000, so a caller cannot tell the two sides
-            /// apart from the result.
+            /// The two side flags: seen from pt1, the angle from the segment to the point is below
+            /// π (LT) or at least π (GT).
             /// </summary>
             Flag_Angle_GT_PI = 0x200000,
-            Flag_Angle_LT_PI = 0x200000,
+            Flag_Angle_LT_PI = 0x400000,
             Flag_InLine = 0x100000
         }
 
@@ -134,7 +134,8 @@ namespace Garveren.Fenvazo.Helpers
             else
             {
                 // Atan of a ratio yields only (-π/2, π/2), so the following shifts map both angles
-                // onto 0..2π before they are compared.
+                // onto 0..2π before they are compared: each angle is turned by π when its own X
+                // difference is not negative, which leaves both off by the same π.
                 float num = (float) Math.Atan((double) (y2Dif1 / x2Dif1));
                 if (num < 0f)
                 {
@@ -142,7 +143,7 @@ namespace Garveren.Fenvazo.Helpers
                 }
                 if (((float) 0f) < x2Dif1)
                 {
-                    num += 1.5707964f;
+                    num += 3.1415927f;
                 }
                 if (num > 6.283185307179586)
                 {
@@ -153,9 +154,9 @@ namespace Garveren.Fenvazo.Helpers
                 {
                     num2 += 6.2831855f;
                 }
-                if (((float) 0f) < x2Dif1)
+                if (((float) 0f) <= xDif1)
                 {
-                    num2 += 1.5707964f;
+                    num2 += 3.1415927f;
                 }
                 if (num2 > 6.283185307179586)
                 {
@@ -174,7 +175,7 @@ namespace Garveren.Fenvazo.Helpers
                 }
                 else
                 {
-                    angle = PosType.Flag_Angle_LT_PI;
+                    angle = PosType.Flag_Angle_GT_PI;
                 }
             }
             return angle;
@@ -231,21 +232,21 @@ namespace Garveren.Fenvazo.Helpers
             {
                 return (type | PosType.Flag_InLine);
             }
-            // Each branch of this check adds the same flag, so the direction of the segment and
-            // the side of the point do not change the result.
+            // With y2 above y1 a point of smaller x is on the LT side and one of larger x on the GT
+            // side; with y2 below y1 the other way round, as on the general path.
             if (y2 > y1)
             {
                 if (x < xFoot)
                 {
                     return (type | PosType.Flag_Angle_LT_PI);
                 }
-                return (type | PosType.Flag_Angle_LT_PI);
+                return (type | PosType.Flag_Angle_GT_PI);
             }
             if (x > xFoot)
             {
                 return (type | PosType.Flag_Angle_LT_PI);
             }
-            return (type | PosType.Flag_Angle_LT_PI);
+            return (type | PosType.Flag_Angle_GT_PI);
         }
 
         /// <summary>
@@ -387,7 +388,7 @@ namespace Garveren.Fenvazo.Helpers
                 }
                 if (0.0 < x2Dif1)
                 {
-                    num += 1.5707963267948966;
+                    num += 3.1415926535897931;
                 }
                 if (num > 6.2831853071795862)
                 {
@@ -398,9 +399,9 @@ namespace Garveren.Fenvazo.Helpers
                 {
                     num2 += 6.2831853071795862;
                 }
-                if (0.0 < x2Dif1)
+                if (0.0 <= xDif1)
                 {
-                    num2 += 1.5707963267948966;
+                    num2 += 3.1415926535897931;
                 }
                 if (num2 > 6.2831853071795862)
                 {
@@ -417,7 +418,7 @@ namespace Garveren.Fenvazo.Helpers
                 }
                 else
                 {
-                    angle = PosType.Flag_Angle_LT_PI;
+                    angle = PosType.Flag_Angle_GT_PI;
                 }
             }
             return angle;
@@ -469,13 +470,13 @@ namespace Garveren.Fenvazo.Helpers
                 {
                     return (type | PosType.Flag_Angle_LT_PI);
                 }
-                return (type | PosType.Flag_Angle_LT_PI);
+                return (type | PosType.Flag_Angle_GT_PI);
             }
             if (x > xFoot)
             {
                 return (type | PosType.Flag_Angle_LT_PI);
             }
-            return (type | PosType.Flag_Angle_LT_PI);
+            return (type | PosType.Flag_Angle_GT_PI);
         }
 
         private static PosType WhileVerticalToX(double y, double y1, double y2, double allowDiff, out double yFoot)
