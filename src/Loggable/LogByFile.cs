@@ -617,6 +617,16 @@ namespace Garveren.Fenvazo.Loggable
                 }
                 catch{ }
                 finally { Unlock(); }
+                // The writer thread ends at its next loop check; once it has, its event and the
+                // file lock are released.
+                running = false;
+                resetEvent.Set();
+                if (disposing)
+                {
+                    logThread.Join();
+                    resetEvent.Close();
+                    fileSemaphone.Close();
+                }
                 disposed = true;
             }
         }

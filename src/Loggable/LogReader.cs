@@ -75,7 +75,7 @@ namespace Garveren.Fenvazo.Loggable
             }
             #region IReadableLog
             /// <summary>获取或设置每页的记录数</summary>
-            public int OnePageCount { get { return onePageCount; } set { if (value > 1) onePageCount = value; } }
+            public int OnePageCount { get { return onePageCount; } set { if (value > 0) onePageCount = value; } }
             /// <summary>日志数量</summary>
             public int TotalCount { get { return total; } }
             /// <summary>根据查询参数同步查询</summary>
@@ -223,7 +223,7 @@ namespace Garveren.Fenvazo.Loggable
                                         // 15:20:48" is taken as an application start. The leading
                                         // digit and the length check keep ordinary lines that
                                         // merely begin with asterisks as content.
-                                        if (line.Length > headerHelper.LogSymbol_Start.Length + StartTimeFormat.Length && Char.IsDigit(line[headerHelper.LogSymbol_Start.Length]) && DateTime.TryParse(line.Substring(headerHelper.LogSymbol_Start.Length, StartTimeFormat.Length), out startTime))
+                                        if (line.Length >= headerHelper.LogSymbol_Start.Length + StartTimeFormat.Length && Char.IsDigit(line[headerHelper.LogSymbol_Start.Length]) && DateTime.TryParse(line.Substring(headerHelper.LogSymbol_Start.Length, StartTimeFormat.Length), out startTime))
                                         {
                                             prevLine = line;
                                             line = sr.ReadLine();
