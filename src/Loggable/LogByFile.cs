@@ -33,7 +33,7 @@ namespace Garveren.Fenvazo.Loggable
         /// <summary>(readonly)日志目录</summary>
         private readonly string logDir;
         /// <summary>日志文件最大体积为10M</summary>
-        private uint maxM = 10;
+        private uint maxFileSize = 10;
         /// <summary>日志允许的最大备份数为10个</summary>
         private uint maxBakCount = 10;
         /// <summary>日志的级别开关</summary>
@@ -53,7 +53,7 @@ namespace Garveren.Fenvazo.Loggable
         /// <summary>(线程句柄)用于写入文件的通知句柄</summary>
         private volatile AutoResetEvent resetEvent;
         /// <summary>(线程安全)访问文件的信号量</summary>
-        private Semaphore fileSemaphone;
+        private Semaphore fileSemaphore;
         /// <summary>是否已释放</summary>
         private bool disposed = false;
         /// <summary>用于标识三种日志快的头文本的帮助类</summary>
@@ -80,7 +80,7 @@ namespace Garveren.Fenvazo.Loggable
             this.logLevel = logLevel;
             // A semaphore rather than a lock because Lock and Unlock can be called from different
             // threads (writer thread, reader thread, ReCreate).
-            fileSemaphone = new Semaphore(1, 1);
+            fileSemaphore = new Semaphore(1, 1);
 
             logQueue = new Queue<string>();
             resetEvent = new AutoResetEvent(false);
@@ -164,8 +164,8 @@ namespace Garveren.Fenvazo.Loggable
             {
                 // exp.ToString() already contains the stack trace, so the trace appears twice in
                 // the entry.
-                string Message = sMessage + "“" + exp.ToString() + "”：" + exp.StackTrace;
-                Log(logHeader.Exception, Message);
+                string message = sMessage + "“" + exp.ToString() + "”：" + exp.StackTrace;
+                Log(logHeader.Exception, message);
             }
         }
         /// <summary>写错误日志</summary>
@@ -247,9 +247,9 @@ namespace Garveren.Fenvazo.Loggable
         /// <summary>获取或设置日志文件的最大体积(MB)，小于1大于100则无效</summary>
         public uint MaxFileSize
         {
-            get { return maxM; }
+            get { return maxFileSize; }
             // Only 1 to 100 MB is accepted; any other value leaves the previous size unchanged.
-            set { if (value > 0 && value < 101) maxM = value; }
+            set { if (value > 0 && value < 101) maxFileSize = value; }
         }
         /// <summary>获取或设置最大的备份数量(允许最大值为65535)</summary>
         public uint MaxBackupCount
@@ -259,7 +259,7 @@ namespace Garveren.Fenvazo.Loggable
             set { if (value > 0 && value <= ushort.MaxValue) maxBakCount = value; }
         }
         /// <summary>日志文件允许的最大体积(字节)</summary>
-        private long MaxSize { get { return maxM * 1024 * 1024; } }
+        private long MaxSize { get { return maxFileSize * 1024 * 1024; } }
         #endregion
         #region 线程
         /// <summary>锁定日志文件的访问</summary>
@@ -270,7 +270,7 @@ namespace Garveren.Fenvazo.Loggable
             {
                 // Blocks without a timeout; a failure is reported as false instead of an
                 // exception.
-                return fileSemaphone.WaitOne();
+                return fileSemaphore.WaitOne();
             }
             catch (Exception)
             {
@@ -283,7 +283,7 @@ namespace Garveren.Fenvazo.Loggable
         {
             try
             {
-                fileSemaphone.Release();
+                fileSemaphore.Release();
                 return true;
             }
             catch (Exception)
@@ -340,18 +340,18 @@ namespace Garveren.Fenvazo.Loggable
                 // Splits the current stack trace into frames, at most 8 pieces, each without its
                 // "at ". The caller is the first frame that is not Environment's own (one on Mono,
                 // two on .NET), LogByFile's or exceptNS's, and becomes the position line.
-                string[] tk = regexTrace.Split(Environment.StackTrace, 8);
+                string[] frames = regexTrace.Split(Environment.StackTrace, 8);
                 string time = "";
-                for (int i = 1; i < tk.Length; i++)
+                for (int i = 1; i < frames.Length; i++)
                 {
-                    if (!tk[i].StartsWith("System.Environment.", StringComparison.Ordinal) && !tk[i].StartsWith(exceptNS, StringComparison.Ordinal)
-                        && !tk[i].StartsWith(typeof(LogByFile).FullName + ".", StringComparison.Ordinal))
+                    if (!frames[i].StartsWith("System.Environment.", StringComparison.Ordinal) && !frames[i].StartsWith(exceptNS, StringComparison.Ordinal)
+                        && !frames[i].StartsWith(typeof(LogByFile).FullName + ".", StringComparison.Ordinal))
                     {
-                        if (tk[i].EndsWith("\n", StringComparison.Ordinal))
+                        if (frames[i].EndsWith("\n", StringComparison.Ordinal))
                         {
                             // The timestamp format ends with two spaces; the reader relies on them
                             // to tell a time line from other text.
-                            time = DateTime.Now.ToString(LogTimeFormat) + tk[i];
+                            time = DateTime.Now.ToString(LogTimeFormat) + frames[i];
                             break;
                         }
                         else
@@ -359,13 +359,13 @@ namespace Garveren.Fenvazo.Loggable
                             // Each entry is two lines: "time  position" and then "[level]message".
                             // The reader takes the header from the line that follows the time
                             // line.
-                            time = DateTime.Now.ToString(LogTimeFormat) + tk[i] + "\r\n";
+                            time = DateTime.Now.ToString(LogTimeFormat) + frames[i] + "\r\n";
                             break;
                         }
                     }
                 }
                 // If no caller frame is found, time stays empty and the entry has no time line.
-                lock (logQueue) logQueue.Enqueue(string.Format("{0}{1}{2}", time, sHeader, sMessage)); ;
+                lock (logQueue) logQueue.Enqueue(string.Format("{0}{1}{2}", time, sHeader, sMessage));
                 resetEvent.Set();
             }
             catch (Exception) { }
@@ -411,8 +411,7 @@ namespace Garveren.Fenvazo.Loggable
             {
                 Assembly asb = Assembly.GetEntryAssembly();
                 if (asb == null) return null;
-                string filename = asb.Location;
-                return filename;
+                return asb.Location;
             }
         }
         /// <summary>如果根据当前级别及日志是否可用</summary>
@@ -513,7 +512,7 @@ namespace Garveren.Fenvazo.Loggable
         private void BackFileByReName(string backName)
         {
             logWriter.Close();
-            logWriter = null; ;
+            logWriter = null;
             try
             {//如果存在，删除最早的日志文件
                 File.Delete(backName);
@@ -625,7 +624,7 @@ namespace Garveren.Fenvazo.Loggable
                 {
                     logThread.Join();
                     resetEvent.Close();
-                    fileSemaphone.Close();
+                    fileSemaphore.Close();
                 }
                 disposed = true;
             }

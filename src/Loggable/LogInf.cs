@@ -30,7 +30,7 @@ namespace Garveren.Fenvazo.Loggable
             {
                 // The first line shows the line number, level, time and position; the content
                 // follows on the next line.
-                return string.Format("第{0:D5}行[{1}]：{2:yyyy-MM-dd HH:mm:ss}，{3}\r\n{4}", LineIndex, (EnumLogMessageLevel)LogLevel, Time, Position, Content);
+                return string.Format("第{0:D5}行[{1}]：{2:yyyy-MM-dd HH:mm:ss}，{3}\r\n{4}", LineIndex, LogLevel, Time, Position, Content);
             }
         }
     }

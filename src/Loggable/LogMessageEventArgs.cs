@@ -1,4 +1,3 @@
-#region LogMessageEventArgs
 using System;
 using System.Globalization;
 namespace Garveren.Fenvazo.Loggable
@@ -12,19 +11,19 @@ namespace Garveren.Fenvazo.Loggable
         {
             // Uses the local wall-clock time; InvariantCulture keeps the "HH:mm:ss" output
             // independent of the current culture.
-            string Preffix = DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+            string prefix = DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
             switch (level)
             {
-                case EnumLogMessageLevel.Verbose: Preffix += " 详细："; break;
-                case EnumLogMessageLevel.Information: Preffix += " 信息："; break;
-                case EnumLogMessageLevel.Warning: Preffix += " 警告："; break;
-                case EnumLogMessageLevel.Error: Preffix += " 错误："; break;
-                case EnumLogMessageLevel.Exception: Preffix += " 异常："; break;
+                case EnumLogMessageLevel.Verbose: prefix += " 详细："; break;
+                case EnumLogMessageLevel.Information: prefix += " 信息："; break;
+                case EnumLogMessageLevel.Warning: prefix += " 警告："; break;
+                case EnumLogMessageLevel.Error: prefix += " 错误："; break;
+                case EnumLogMessageLevel.Exception: prefix += " 异常："; break;
                 // A level that is not in the switch still produces a readable prefix instead of
                 // failing.
-                default: Preffix += " （未知）："; break;
+                default: prefix += " （未知）："; break;
             }
-            ToStr = Preffix + message;
+            ToStr = prefix + message;
             Level = level;
             Message = message;
         }
@@ -37,4 +36,3 @@ namespace Garveren.Fenvazo.Loggable
         }
     }
 }
-#endregion

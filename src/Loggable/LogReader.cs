@@ -19,7 +19,7 @@ namespace Garveren.Fenvazo.Loggable
             /// <summary>默认每页日志数量</summary>
             private int onePageCount = 30;
             /// <summary>启动日志的信息集合</summary>
-            private List<LogStartingInfo> strtInfos = new List<LogStartingInfo>();
+            private List<LogStartingInfo> startInfos = new List<LogStartingInfo>();
             /// <summary>所有日志集合</summary>
             private List<ILogInfo> allLogs = new List<ILogInfo>();
             /// <summary>日志统计集合，键是日志级别，值是日志记录信息(排除Off级别)</summary>
@@ -111,7 +111,7 @@ namespace Garveren.Fenvazo.Loggable
                 // A new PageInfo is created for each query, so changing the level or time range
                 // re-pages without reading the file again when the file is the same.
                 pageInfo = new PageInfo(this, param);
-                queryThread = new Thread(AnsyQueryProc);
+                queryThread = new Thread(AsyncQueryProc);
                 queryThread.Name = "日志分析线程";
                 queryThread.Priority = ThreadPriority.BelowNormal;
                 queryThread.IsBackground = true;
@@ -124,7 +124,7 @@ namespace Garveren.Fenvazo.Loggable
             private void Reset()
             {
                 total = 0;
-                strtInfos.Clear();
+                startInfos.Clear();
                 logStats.Clear();
                 allLogs.Clear();
                 foreach (EnumLogMessageLevel lvl in TEnumWrapper<EnumLogMessageLevel>.AllValues)
@@ -132,15 +132,14 @@ namespace Garveren.Fenvazo.Loggable
             }
             /// <summary>异步解析是否符合条件的日志</summary>
             /// <param name="param">初始参数</param>
-            private void AnsyQueryProc(object param)
+            private void AsyncQueryProc(object param)
             {
                 QueryResultCallback callback = null;
                 try
                 {
                     object[] pms = param as object[];
-                    int idx = 0;
-                    LogQueryParam p = (LogQueryParam)pms[idx++];
-                    callback = (QueryResultCallback)pms[idx++];
+                    LogQueryParam p = (LogQueryParam)pms[0];
+                    callback = (QueryResultCallback)pms[1];
                     // For the same file, only entries not yet indexed are paged; the file is not
                     // re-read, so lines appended since the last read are not picked up.
                     if (p.IsSameFile(oldParam)) pageInfo.AnalyseIfRequire();
@@ -196,7 +195,7 @@ namespace Garveren.Fenvazo.Loggable
                     // writing.
                     using (StreamReader sr = new StreamReader(new FileStream(oldParam.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), Encoding.Default))
                     {
-                        DateTime dtTemp = DateTime.MinValue;
+                        DateTime logTime = DateTime.MinValue;
                         int lnIdx = 0;
                         StringBuilder content = new StringBuilder();
                         LogInf info = null;
@@ -208,10 +207,10 @@ namespace Garveren.Fenvazo.Loggable
                             lnIdx++;
                             if (line != null && line.Length > 0)
                             {
-                                // dtTemp is MinValue while the parser looks for a time line; once
+                                // logTime is MinValue while the parser looks for a time line; once
                                 // a time is found, the next line is expected to hold the level
                                 // header.
-                                if (dtTemp == DateTime.MinValue)
+                                if (logTime == DateTime.MinValue)
                                 {
                                     //找开始时间行的情况：读到日志开始头标识符或者发现日志头
                                     if (line.StartsWith(headerHelper.LogSymbol_Start))
@@ -243,10 +242,10 @@ namespace Garveren.Fenvazo.Loggable
                                             // Parses "yyyy-MM-dd HH:mm:ss.fff" without the two
                                             // trailing spaces. Whatever follows on that line is
                                             // the code position.
-                                            DateTime.TryParse(line.Substring(0, LogTimeFormat.Length - 2), out dtTemp);
+                                            DateTime.TryParse(line.Substring(0, LogTimeFormat.Length - 2), out logTime);
                                         }
                                         //验证日志规范性
-                                        if (dtTemp == DateTime.MinValue)
+                                        if (logTime == DateTime.MinValue)
                                         {
                                             // Text that cannot be parsed before the first entry
                                             // ends the whole read with a format error.
@@ -277,11 +276,11 @@ namespace Garveren.Fenvazo.Loggable
                                             FinishOneLog(info, content, callback);
                                         }
                                         // The position comes from the previous line, after the
-                                        // time part. dtTemp is reset so the parser looks for the
+                                        // time part. logTime is reset so the parser looks for the
                                         // next time line again.
-                                        info = new LogInf(lnIdx, (EnumLogMessageLevel)level, dtTemp, prevLine.Substring(LogTimeFormat.Length));
+                                        info = new LogInf(lnIdx, (EnumLogMessageLevel)level, logTime, prevLine.Substring(LogTimeFormat.Length));
                                         content.Append(remain);
-                                        dtTemp = DateTime.MinValue;
+                                        logTime = DateTime.MinValue;
                                     }
                                     else //附加未知级别的为当前行的下一行，或者程序使用了自定义格式，只有统一自定义格式分析程序才正确
                                     {
@@ -321,7 +320,7 @@ namespace Garveren.Fenvazo.Loggable
             private void FoundAppStarting(DateTime time, int lnIdx)
             {
                 LogStartingInfo info = new LogStartingInfo(lnIdx, time);
-                strtInfos.Add(info);
+                startInfos.Add(info);
             }
             /// <summary>完成分析一条日志</summary>
             /// <param name="logInf">日志记录</param>
@@ -345,7 +344,7 @@ namespace Garveren.Fenvazo.Loggable
             /// <summary>获取所有程序开启时的信息</summary>
             public ILogStartingInfo[] GetLogStartingInfo()
             {
-                return strtInfos.ToArray();
+                return startInfos.ToArray();
             }
             /// <summary>获取所有日志</summary>
             public IList<ILogInfo> AllLogs { get { return allLogs; } }
