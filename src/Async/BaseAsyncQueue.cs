@@ -190,7 +190,7 @@ namespace Garveren.Fenvazo.Async
                         // Stop signals.
                         waitHandle.WaitOne();
                     }
-                    catch (ThreadAbortException ex)
+                    catch (ThreadAbortException)
                     {
                         break;
                     }

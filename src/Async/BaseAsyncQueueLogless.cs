@@ -233,9 +233,8 @@ namespace Garveren.Fenvazo.Async
                     // slow handler.
                     procResult = NotifyHasData(curData);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string.Format("异步队列“{0}”发送队列数据异常", Name);
                 }
                 finally
                 {
@@ -257,7 +256,6 @@ namespace Garveren.Fenvazo.Async
                     {
                         // Only an explicit false return counts toward the drop limit.
                         ++tryTimes;
-                        string.Format("异步队列“{0}”数据处理失败，已经尝试{1}次，如果尝试{2}次失败数据将被删除，", Name, tryTimes, TRY_TIMES);
                     }
                 }
             }

@@ -43,7 +43,7 @@ namespace Garveren.Fenvazo.Async
             private System.Timers.Timer timer;
             private object sender;
             private EventArgs args;
-            private EventHandler calback;
+            private EventHandler callback;
 
             /// <summary>
             /// 构造一个事件延迟器的新实例，使用的是<c>System.Timers.Timer</c>类型的定时器。
@@ -52,7 +52,7 @@ namespace Garveren.Fenvazo.Async
             {
                 this.sender = sender;
                 this.args = e;
-                this.calback = callback;
+                this.callback = callback;
                 // The interval is in milliseconds. System.Timers.Timer raises Elapsed on a
                 // thread-pool thread, so the callback does not run on the UI thread.
                 timer = new System.Timers.Timer(interval);
@@ -64,7 +64,7 @@ namespace Garveren.Fenvazo.Async
             {
                 // Disabled first so the callback runs once rather than every interval.
                 timer.Enabled = false;
-                calback(this.sender, args);
+                callback(this.sender, args);
             }
         }
         #endregion
