@@ -38,11 +38,11 @@ namespace Garveren.Fenvazo.Helpers
         /// </summary>
         public static PosType GetPointPoisition(PointF pt, PointF pt1, PointF pt2, float allowDiff, out PointF foot)
         {
-            float num;
-            float num2;
-            PosType pointPoisition = GetPointPoisition(pt.X, pt.Y, pt1.X, pt1.Y, pt2.X, pt2.Y, allowDiff, out num, out num2);
-            foot = new PointF(num, num2);
-            return pointPoisition;
+            float xFoot;
+            float yFoot;
+            PosType type = GetPointPoisition(pt.X, pt.Y, pt1.X, pt1.Y, pt2.X, pt2.Y, allowDiff, out xFoot, out yFoot);
+            foot = new PointF(xFoot, yFoot);
+            return type;
         }
 
         public static PosType GetPointPoisition(float x, float y, float x1, float y1, float x2, float y2, float allowDiff, out float xFoot, out float yFoot)
@@ -50,19 +50,19 @@ namespace Garveren.Fenvazo.Helpers
             // A negative tolerance is turned positive so every later "<= allowDiff" comparison
             // behaves the same.
             allowDiff = Math.Abs(allowDiff);
-            float num = x2 - x1;
-            float num2 = y2 - y1;
+            float x2Dif1 = x2 - x1;
+            float y2Dif1 = y2 - y1;
             // Endpoints within tolerance of each other in both axes are treated as one point,
             // because the general path divides by the segment length.
-            if (Math.Abs((float) num) <= allowDiff)
+            if (Math.Abs(x2Dif1) <= allowDiff)
             {
-                if (Math.Abs((float) num2) <= allowDiff)
+                if (Math.Abs(y2Dif1) <= allowDiff)
                 {
                     return WhilePt1SameAsPt2(x, y, x1, y1, x2, y2, allowDiff, out xFoot, out yFoot);
                 }
                 // The exact-vertical path is taken only when dx is exactly zero; a nearly vertical
                 // segment with nonzero dx goes through the general path.
-                if (((float) 0f) == num)
+                if (0f == x2Dif1)
                 {
                     return WhileVerticalToX(x, y, x1, y1, y2, allowDiff, out xFoot, out yFoot);
                 }
@@ -72,51 +72,49 @@ namespace Garveren.Fenvazo.Helpers
 
         private static PosType GetAsGeneral(float x, float y, float x1, float y1, float x2, float y2, float allowDiff, out float xFoot, out float yFoot)
         {
-            float num = x - x1;
-            float num2 = y - y1;
+            float xDif1 = x - x1;
+            float yDif1 = y - y1;
             // Squared distance from pt1 to the point, reused in the law of cosines below.
-            float num3 = (num * num) + (num2 * num2);
-            float d = (float) Math.Sqrt((double) num3);
-            // A point within tolerance of pt1 returns early, before d, which can be zero here, is
-            // used as a divisor.
-            if ((Math.Abs(num) <= allowDiff) && (Math.Abs(num2) <= allowDiff))
+            float disSqPtTo1 = (xDif1 * xDif1) + (yDif1 * yDif1);
+            float disPtTo1 = (float) Math.Sqrt(disSqPtTo1);
+            // A point within tolerance of pt1 returns early, before disPtTo1, which can be zero
+            // here, is used as a divisor.
+            if ((Math.Abs(xDif1) <= allowDiff) && (Math.Abs(yDif1) <= allowDiff))
             {
                 xFoot = x;
                 yFoot = y;
                 return (PosType.Flag_InLine | PosType.IsFrom);
             }
-            float num5 = x2 - x1;
-            float num6 = y2 - y1;
-            float num7 = (num5 * num5) + (num6 * num6);
-            float num8 = (float) Math.Sqrt((double) num7);
-            float num9 = x - x2;
-            float num10 = y - y2;
-            float num11 = (num9 * num9) + (num10 * num10);
-            Math.Sqrt((double) num11);
+            float x2Dif1 = x2 - x1;
+            float y2Dif1 = y2 - y1;
+            float disSq2To1 = (x2Dif1 * x2Dif1) + (y2Dif1 * y2Dif1);
+            float dis2To1 = (float) Math.Sqrt(disSq2To1);
+            float xDif2 = x - x2;
+            float yDif2 = y - y2;
+            float disSqPtTo2 = (xDif2 * xDif2) + (yDif2 * yDif2);
             // Law of cosines gives the cosine of the angle at pt1 between the segment and the
             // point. Example: pt1 (0,0), pt2 (4,0), point (1,1): (16 + 2 - 10) / (2 * 4 * 1.414)
             // is about 0.707.
-            float num13 = (((num7 + num3) - num11) / ((2f * num8) * d));
+            float cosOfAgl1 = (((disSq2To1 + disSqPtTo1) - disSqPtTo2) / ((2f * dis2To1) * disPtTo1));
             // Rounding can push the ratio slightly past ±1, so it is clamped to the valid cosine
             // range.
-            if (num13 > 1f)
+            if (cosOfAgl1 > 1f)
             {
-                num13 = 1f;
+                cosOfAgl1 = 1f;
             }
-            else if (num13 < -1f)
+            else if (cosOfAgl1 < -1f)
             {
-                num13 = -1f;
+                cosOfAgl1 = -1f;
             }
-            Math.Acos((double) num13);
             // Signed distance from pt1 to the foot along the segment; it is negative when the foot
             // lies before pt1. In the example above, 1.414 * 0.707 = 1.
-            float num14 = d * num13;
+            float disFtTo1 = disPtTo1 * cosOfAgl1;
             // The foot is pt1 plus the unit direction scaled by that distance; in the example this
             // gives (1, 0).
-            xFoot = x1 + ((num5 * num14) / num8);
-            yFoot = y1 + ((num6 * num14) / num8);
-            PosType type = TypeOfFootInLine(allowDiff, x1, y1, x2, y2, xFoot, yFoot, num8, num14, num13);
-            PosType type2 = GetAngleFlagOfLine(x, y, allowDiff, xFoot, yFoot, num5, num6, num, num2);
+            xFoot = x1 + ((x2Dif1 * disFtTo1) / dis2To1);
+            yFoot = y1 + ((y2Dif1 * disFtTo1) / dis2To1);
+            PosType type = TypeOfFootInLine(allowDiff, x1, y1, x2, y2, xFoot, yFoot, dis2To1, disFtTo1, cosOfAgl1);
+            PosType type2 = GetAngleFlagOfLine(x, y, allowDiff, xFoot, yFoot, x2Dif1, y2Dif1, xDif1, yDif1);
             return (type | type2);
         }
 
@@ -127,7 +125,7 @@ namespace Garveren.Fenvazo.Helpers
         private static PosType GetAngleFlagOfLine(float x, float y, float allowDiff, float xFoot, float yFoot, float x2Dif1, float y2Dif1, float xDif1, float yDif1)
         {
             PosType angle = PosType.Unknown;
-            if ((Math.Abs((float) (xFoot - x)) <= allowDiff) && (Math.Abs((float) (yFoot - y)) <= allowDiff))
+            if ((Math.Abs(xFoot - x) <= allowDiff) && (Math.Abs(yFoot - y) <= allowDiff))
             {
                 angle = PosType.Flag_InLine;
             }
@@ -136,40 +134,40 @@ namespace Garveren.Fenvazo.Helpers
                 // Atan of a ratio yields only (-π/2, π/2), so the following shifts map both angles
                 // onto 0..2π before they are compared: each angle is turned by π when its own X
                 // difference is not negative, which leaves both off by the same π.
-                float num = (float) Math.Atan((double) (y2Dif1 / x2Dif1));
-                if (num < 0f)
+                float angleOfLine = (float) Math.Atan(y2Dif1 / x2Dif1);
+                if (angleOfLine < 0f)
                 {
-                    num += 6.2831855f;
+                    angleOfLine += 6.2831855f;
                 }
-                if (((float) 0f) < x2Dif1)
+                if (0f < x2Dif1)
                 {
-                    num += 3.1415927f;
+                    angleOfLine += 3.1415927f;
                 }
-                if (num > 6.283185307179586)
+                if (angleOfLine > 2 * Math.PI)
                 {
-                    num -= 6.2831855f;
+                    angleOfLine -= 6.2831855f;
                 }
-                float num2 = (float) Math.Atan((double) (yDif1 / xDif1));
-                if (num2 < 0f)
+                float angleOfPt = (float) Math.Atan(yDif1 / xDif1);
+                if (angleOfPt < 0f)
                 {
-                    num2 += 6.2831855f;
+                    angleOfPt += 6.2831855f;
                 }
-                if (((float) 0f) <= xDif1)
+                if (0f <= xDif1)
                 {
-                    num2 += 3.1415927f;
+                    angleOfPt += 3.1415927f;
                 }
-                if (num2 > 6.283185307179586)
+                if (angleOfPt > 2 * Math.PI)
                 {
-                    num2 -= 6.2831855f;
+                    angleOfPt -= 6.2831855f;
                 }
                 // The angle difference is wrapped into 0..2π so that values below π and values of
                 // π or more fall on opposite sides of the segment.
-                float num3 = num2 - num;
-                if (num3 < 0f)
+                float angleDiff = angleOfPt - angleOfLine;
+                if (angleDiff < 0f)
                 {
-                    num3 += 6.2831855f;
+                    angleDiff += 6.2831855f;
                 }
-                if (num3 < 3.1415926535897931)
+                if (angleDiff < Math.PI)
                 {
                     angle = PosType.Flag_Angle_LT_PI;
                 }
@@ -188,36 +186,36 @@ namespace Garveren.Fenvazo.Helpers
         /// </summary>
         private static PosType TypeOfFootInLine(float allowDiff, float x1, float y1, float x2, float y2, float xFoot, float yFoot, float dis2To1, float disFtTo1, float cosOfAgl1)
         {
-            PosType unknown = PosType.Unknown;
-            if ((Math.Abs((float) (xFoot - x1)) <= allowDiff) && (Math.Abs((float) (yFoot - y1)) <= allowDiff))
+            PosType type = PosType.Unknown;
+            if ((Math.Abs(xFoot - x1) <= allowDiff) && (Math.Abs(yFoot - y1) <= allowDiff))
             {
-                unknown |= PosType.IsFrom;
+                type |= PosType.IsFrom;
             }
-            if ((Math.Abs((float) (xFoot - x2)) <= allowDiff) && (Math.Abs((float) (yFoot - y2)) <= allowDiff))
+            if ((Math.Abs(xFoot - x2) <= allowDiff) && (Math.Abs(yFoot - y2) <= allowDiff))
             {
-                unknown |= PosType.IsTo;
+                type |= PosType.IsTo;
             }
-            if (PosType.Unknown == unknown)
+            if (PosType.Unknown == type)
             {
                 // A non-positive cosine puts the foot at or behind pt1, so it counts as before the
                 // segment.
-                if (((float) 0f) < cosOfAgl1)
+                if (0f < cosOfAgl1)
                 {
                     if (disFtTo1 > dis2To1)
                     {
-                        unknown = PosType.OverTo;
+                        type = PosType.OverTo;
                     }
                     else
                     {
-                        unknown = PosType.BetweenFromTo;
+                        type = PosType.BetweenFromTo;
                     }
                 }
                 else
                 {
-                    unknown = PosType.OverFrom;
+                    type = PosType.OverFrom;
                 }
             }
-            return unknown;
+            return type;
         }
 
         /// <summary>
@@ -228,7 +226,7 @@ namespace Garveren.Fenvazo.Helpers
         {
             xFoot = x1;
             PosType type = WhileVerticalToX(y, y1, y2, allowDiff, out yFoot);
-            if (Math.Abs((float) (x - xFoot)) <= allowDiff)
+            if (Math.Abs(x - xFoot) <= allowDiff)
             {
                 return (type | PosType.Flag_InLine);
             }
@@ -255,46 +253,46 @@ namespace Garveren.Fenvazo.Helpers
         /// </summary>
         private static PosType WhileVerticalToX(float y, float y1, float y2, float allowDiff, out float yFoot)
         {
-            PosType overTo = PosType.Unknown;
+            PosType type = PosType.Unknown;
             yFoot = y;
-            if (Math.Abs((float) (y - y1)) <= allowDiff)
+            if (Math.Abs(y - y1) <= allowDiff)
             {
                 yFoot = y1;
-                overTo = PosType.IsFrom;
+                type = PosType.IsFrom;
             }
-            else if (Math.Abs((float) (y - y2)) <= allowDiff)
+            else if (Math.Abs(y - y2) <= allowDiff)
             {
                 yFoot = y2;
-                overTo = PosType.IsTo;
+                type = PosType.IsTo;
             }
             else if (y2 > y1)
             {
                 if (y < y1)
                 {
-                    overTo = PosType.OverFrom;
+                    type = PosType.OverFrom;
                 }
                 else if (y > y2)
                 {
-                    overTo = PosType.OverTo;
+                    type = PosType.OverTo;
                 }
                 else
                 {
-                    overTo = PosType.BetweenFromTo;
+                    type = PosType.BetweenFromTo;
                 }
             }
             else if (y > y1)
             {
-                overTo = PosType.OverFrom;
+                type = PosType.OverFrom;
             }
             else if (y < y2)
             {
-                overTo = PosType.OverTo;
+                type = PosType.OverTo;
             }
             else
             {
-                overTo = PosType.BetweenFromTo;
+                type = PosType.BetweenFromTo;
             }
-            return overTo;
+            return type;
         }
 
         /// <summary>
@@ -304,7 +302,7 @@ namespace Garveren.Fenvazo.Helpers
         /// </summary>
         private static PosType WhilePt1SameAsPt2(float x, float y, float x1, float y1, float x2, float y2, float allowDiff, out float xFoot, out float yFoot)
         {
-            if ((Math.Abs((float) (x - x1)) <= allowDiff) && (Math.Abs((float) (y - y1)) <= allowDiff))
+            if ((Math.Abs(x - x1) <= allowDiff) && (Math.Abs(y - y1) <= allowDiff))
             {
                 xFoot = (x1 + x2) / 2f;
                 yFoot = (y1 + y2) / 2f;
@@ -318,15 +316,15 @@ namespace Garveren.Fenvazo.Helpers
         public static PosType GetPointPoisition(double x, double y, double x1, double y1, double x2, double y2, double allowDiff, out double xFoot, out double yFoot)
         {
             allowDiff = Math.Abs(allowDiff);
-            double num = x2 - x1;
-            double num2 = y2 - y1;
-            if (Math.Abs(num) <= allowDiff)
+            double x2Dif1 = x2 - x1;
+            double y2Dif1 = y2 - y1;
+            if (Math.Abs(x2Dif1) <= allowDiff)
             {
-                if (Math.Abs(num2) <= allowDiff)
+                if (Math.Abs(y2Dif1) <= allowDiff)
                 {
                     return WhilePt1SameAsPt2(x, y, x1, y1, x2, y2, allowDiff, out xFoot, out yFoot);
                 }
-                if (0.0 == num)
+                if (0.0 == x2Dif1)
                 {
                     return WhileVerticalToX(x, y, x1, y1, y2, allowDiff, out xFoot, out yFoot);
                 }
@@ -336,83 +334,81 @@ namespace Garveren.Fenvazo.Helpers
 
         private static PosType GetAsGeneral(double x, double y, double x1, double y1, double x2, double y2, double allowDiff, out double xFoot, out double yFoot)
         {
-            double num = x - x1;
-            double num2 = y - y1;
-            double num3 = (num * num) + (num2 * num2);
-            double d = Math.Sqrt(num3);
-            if ((Math.Abs(num) <= allowDiff) && (Math.Abs(num2) <= allowDiff))
+            double xDif1 = x - x1;
+            double yDif1 = y - y1;
+            double disSqPtTo1 = (xDif1 * xDif1) + (yDif1 * yDif1);
+            double disPtTo1 = Math.Sqrt(disSqPtTo1);
+            if ((Math.Abs(xDif1) <= allowDiff) && (Math.Abs(yDif1) <= allowDiff))
             {
                 xFoot = x;
                 yFoot = y;
                 return (PosType.Flag_InLine | PosType.IsFrom);
             }
-            double num5 = x2 - x1;
-            double num6 = y2 - y1;
-            double num7 = (num5 * num5) + (num6 * num6);
-            double num8 = Math.Sqrt(num7);
-            double num9 = x - x2;
-            double num10 = y - y2;
-            double num11 = (num9 * num9) + (num10 * num10);
-            Math.Sqrt(num11);
-            double num13 = (((num7 + num3) - num11) / (((2.0 * num8) * d)));
-            if (num13 > 1.0)
+            double x2Dif1 = x2 - x1;
+            double y2Dif1 = y2 - y1;
+            double disSq2To1 = (x2Dif1 * x2Dif1) + (y2Dif1 * y2Dif1);
+            double dis2To1 = Math.Sqrt(disSq2To1);
+            double xDif2 = x - x2;
+            double yDif2 = y - y2;
+            double disSqPtTo2 = (xDif2 * xDif2) + (yDif2 * yDif2);
+            double cosOfAgl1 = (((disSq2To1 + disSqPtTo1) - disSqPtTo2) / (((2.0 * dis2To1) * disPtTo1)));
+            if (cosOfAgl1 > 1.0)
             {
-                num13 = 1.0;
+                cosOfAgl1 = 1.0;
             }
-            else if (num13 < -1.0)
+            else if (cosOfAgl1 < -1.0)
             {
-                num13 = -1.0;
+                cosOfAgl1 = -1.0;
             }
-            Math.Acos(num13);
-            double num14 = d * num13;
-            xFoot = x1 + ((num5 * num14) / num8);
-            yFoot = y1 + ((num6 * num14) / num8);
-            PosType type = TypeOfFootInLine(allowDiff, x1, y1, x2, y2, xFoot, yFoot, num8, num14, num13);
-            PosType type2 = GetAngleFlagOfLine(x, y, allowDiff, xFoot, yFoot, num5, num6, num, num2);
+            double disFtTo1 = disPtTo1 * cosOfAgl1;
+            xFoot = x1 + ((x2Dif1 * disFtTo1) / dis2To1);
+            yFoot = y1 + ((y2Dif1 * disFtTo1) / dis2To1);
+            PosType type = TypeOfFootInLine(allowDiff, x1, y1, x2, y2, xFoot, yFoot, dis2To1, disFtTo1, cosOfAgl1);
+            PosType type2 = GetAngleFlagOfLine(x, y, allowDiff, xFoot, yFoot, x2Dif1, y2Dif1, xDif1, yDif1);
             return (type | type2);
         }
 
         private static PosType GetAngleFlagOfLine(double x, double y, double allowDiff, double xFoot, double yFoot, double x2Dif1, double y2Dif1, double xDif1, double yDif1)
         {
             PosType angle = PosType.Unknown;
-            if ((Math.Abs((double) (xFoot - x)) <= allowDiff) && (Math.Abs((double) (yFoot - y)) <= allowDiff))
+            if ((Math.Abs(xFoot - x) <= allowDiff) && (Math.Abs(yFoot - y) <= allowDiff))
             {
                 angle = PosType.Flag_InLine;
             }
             else
             {
-                double num = Math.Atan((double) (y2Dif1 / x2Dif1));
-                if (num < 0.0)
+                double angleOfLine = Math.Atan(y2Dif1 / x2Dif1);
+                if (angleOfLine < 0.0)
                 {
-                    num += 6.2831853071795862;
+                    angleOfLine += 2 * Math.PI;
                 }
                 if (0.0 < x2Dif1)
                 {
-                    num += 3.1415926535897931;
+                    angleOfLine += Math.PI;
                 }
-                if (num > 6.2831853071795862)
+                if (angleOfLine > 2 * Math.PI)
                 {
-                    num -= 6.2831853071795862;
+                    angleOfLine -= 2 * Math.PI;
                 }
-                double num2 = Math.Atan((double) (yDif1 / xDif1));
-                if (num2 < 0.0)
+                double angleOfPt = Math.Atan(yDif1 / xDif1);
+                if (angleOfPt < 0.0)
                 {
-                    num2 += 6.2831853071795862;
+                    angleOfPt += 2 * Math.PI;
                 }
                 if (0.0 <= xDif1)
                 {
-                    num2 += 3.1415926535897931;
+                    angleOfPt += Math.PI;
                 }
-                if (num2 > 6.2831853071795862)
+                if (angleOfPt > 2 * Math.PI)
                 {
-                    num2 -= 6.2831853071795862;
+                    angleOfPt -= 2 * Math.PI;
                 }
-                double num3 = num2 - num;
-                if (num3 < 0.0)
+                double angleDiff = angleOfPt - angleOfLine;
+                if (angleDiff < 0.0)
                 {
-                    num3 += 6.2831853071795862;
+                    angleDiff += 2 * Math.PI;
                 }
-                if (num3 < 3.1415926535897931)
+                if (angleDiff < Math.PI)
                 {
                     angle = PosType.Flag_Angle_LT_PI;
                 }
@@ -426,41 +422,41 @@ namespace Garveren.Fenvazo.Helpers
 
         private static PosType TypeOfFootInLine(double allowDiff, double x1, double y1, double x2, double y2, double xFoot, double yFoot, double dis2To1, double disFtTo1, double cosOfAgl1)
         {
-            PosType unknown = PosType.Unknown;
-            if ((Math.Abs((double) (xFoot - x1)) <= allowDiff) && (Math.Abs((double) (yFoot - y1)) <= allowDiff))
+            PosType type = PosType.Unknown;
+            if ((Math.Abs(xFoot - x1) <= allowDiff) && (Math.Abs(yFoot - y1) <= allowDiff))
             {
-                unknown |= PosType.IsFrom;
+                type |= PosType.IsFrom;
             }
-            if ((Math.Abs((double) (xFoot - x2)) <= allowDiff) && (Math.Abs((double) (yFoot - y2)) <= allowDiff))
+            if ((Math.Abs(xFoot - x2) <= allowDiff) && (Math.Abs(yFoot - y2) <= allowDiff))
             {
-                unknown |= PosType.IsTo;
+                type |= PosType.IsTo;
             }
-            if (PosType.Unknown == unknown)
+            if (PosType.Unknown == type)
             {
                 if (0.0 < cosOfAgl1)
                 {
                     if (disFtTo1 > dis2To1)
                     {
-                        unknown = PosType.OverTo;
+                        type = PosType.OverTo;
                     }
                     else
                     {
-                        unknown = PosType.BetweenFromTo;
+                        type = PosType.BetweenFromTo;
                     }
                 }
                 else
                 {
-                    unknown = PosType.OverFrom;
+                    type = PosType.OverFrom;
                 }
             }
-            return unknown;
+            return type;
         }
 
         private static PosType WhileVerticalToX(double x, double y, double x1, double y1, double y2, double allowDiff, out double xFoot, out double yFoot)
         {
             xFoot = x1;
             PosType type = WhileVerticalToX(y, y1, y2, allowDiff, out yFoot);
-            if (Math.Abs((double) (x - xFoot)) <= allowDiff)
+            if (Math.Abs(x - xFoot) <= allowDiff)
             {
                 return (type | PosType.Flag_InLine);
             }
@@ -481,51 +477,51 @@ namespace Garveren.Fenvazo.Helpers
 
         private static PosType WhileVerticalToX(double y, double y1, double y2, double allowDiff, out double yFoot)
         {
-            PosType overTo = PosType.Unknown;
+            PosType type = PosType.Unknown;
             yFoot = y;
-            if (Math.Abs((double) (y - y1)) <= allowDiff)
+            if (Math.Abs(y - y1) <= allowDiff)
             {
                 yFoot = y1;
-                overTo = PosType.IsFrom;
+                type = PosType.IsFrom;
             }
-            else if (Math.Abs((double) (y - y2)) <= allowDiff)
+            else if (Math.Abs(y - y2) <= allowDiff)
             {
                 yFoot = y2;
-                overTo = PosType.IsTo;
+                type = PosType.IsTo;
             }
             else if (y2 > y1)
             {
                 if (y < y1)
                 {
-                    overTo = PosType.OverFrom;
+                    type = PosType.OverFrom;
                 }
                 else if (y > y2)
                 {
-                    overTo = PosType.OverTo;
+                    type = PosType.OverTo;
                 }
                 else
                 {
-                    overTo = PosType.BetweenFromTo;
+                    type = PosType.BetweenFromTo;
                 }
             }
             else if (y > y1)
             {
-                overTo = PosType.OverFrom;
+                type = PosType.OverFrom;
             }
             else if (y < y2)
             {
-                overTo = PosType.OverTo;
+                type = PosType.OverTo;
             }
             else
             {
-                overTo = PosType.BetweenFromTo;
+                type = PosType.BetweenFromTo;
             }
-            return overTo;
+            return type;
         }
 
         private static PosType WhilePt1SameAsPt2(double x, double y, double x1, double y1, double x2, double y2, double allowDiff, out double xFoot, out double yFoot)
         {
-            if ((Math.Abs((double) (x - x1)) <= allowDiff) && (Math.Abs((double) (y - y1)) <= allowDiff))
+            if ((Math.Abs(x - x1) <= allowDiff) && (Math.Abs(y - y1) <= allowDiff))
             {
                 xFoot = (x1 + x2) / 2.0;
                 yFoot = (y1 + y2) / 2.0;

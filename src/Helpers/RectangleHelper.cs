@@ -10,7 +10,7 @@ namespace Garveren.Fenvazo.Helpers
     {
         public static Rectangle BuildRectangle(Point pt1, Point pt2)
         {
-            Rectangle empty = Rectangle.Empty;
+            Rectangle rect = Rectangle.Empty;
             Size size = new Size(pt2.X - pt1.X, pt2.Y - pt1.Y);
             // Picks the top-left corner: the smaller X and the smaller Y from the two points.
             // Example: (5,1) and (2,4) give location (2,1) and size 3x4.
@@ -18,53 +18,53 @@ namespace Garveren.Fenvazo.Helpers
             {
                 if (size.Height > 0)
                 {
-                    empty.Location = pt1;
+                    rect.Location = pt1;
                 }
                 else
                 {
-                    empty.Location = new Point(pt1.X, pt2.Y);
+                    rect.Location = new Point(pt1.X, pt2.Y);
                 }
             }
             else if (size.Height > 0)
             {
-                empty.Location = new Point(pt2.X, pt1.Y);
+                rect.Location = new Point(pt2.X, pt1.Y);
             }
             else
             {
-                empty.Location = pt2;
+                rect.Location = pt2;
             }
             // Equal coordinates give a zero width or height, and the location then comes from pt2
             // on that axis.
-            empty.Size = new Size(Math.Abs(size.Width), Math.Abs(size.Height));
-            return empty;
+            rect.Size = new Size(Math.Abs(size.Width), Math.Abs(size.Height));
+            return rect;
         }
 
         public static RectangleF BuildRectangle(PointF pt1, PointF pt2)
         {
             // Same corner selection as the integer overload, applied to float coordinates.
-            RectangleF empty = RectangleF.Empty;
-            SizeF ef = new SizeF(pt2.X - pt1.X, pt2.Y - pt1.Y);
-            if (ef.Width > 0f)
+            RectangleF rect = RectangleF.Empty;
+            SizeF size = new SizeF(pt2.X - pt1.X, pt2.Y - pt1.Y);
+            if (size.Width > 0f)
             {
-                if (ef.Height > 0f)
+                if (size.Height > 0f)
                 {
-                    empty.Location = pt1;
+                    rect.Location = pt1;
                 }
                 else
                 {
-                    empty.Location = new PointF(pt1.X, pt2.Y);
+                    rect.Location = new PointF(pt1.X, pt2.Y);
                 }
             }
-            else if (ef.Height > 0f)
+            else if (size.Height > 0f)
             {
-                empty.Location = new PointF(pt2.X, pt1.Y);
+                rect.Location = new PointF(pt2.X, pt1.Y);
             }
             else
             {
-                empty.Location = pt2;
+                rect.Location = pt2;
             }
-            empty.Size = new SizeF(Math.Abs(ef.Width), Math.Abs(ef.Height));
-            return empty;
+            rect.Size = new SizeF(Math.Abs(size.Width), Math.Abs(size.Height));
+            return rect;
         }
     }
 }
