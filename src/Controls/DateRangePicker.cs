@@ -248,8 +248,8 @@ namespace Garveren.Fenvazo.Controls
                 }
                 if (rdBtnQuarter.Checked)
                 {
-                    var day3 = this.cmbQuarter.SelectedIndex;
-                    switch (day3)
+                    var quarter = this.cmbQuarter.SelectedIndex;
+                    switch (quarter)
                     {
                         case 0: from = new DateTime(year, 1, 1); to = new DateTime(year, 3, 31); break;
                         case 1: from = new DateTime(year, 4, 1); to = new DateTime(year, 6, 30); break;

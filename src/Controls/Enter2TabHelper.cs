@@ -9,7 +9,7 @@ namespace Garveren.Fenvazo.Controls
         private Control baseCtrl;
         private bool enabled = false;
         public event EventHandler<SpecialKeyEventArgs> OnUserPressSpecialKey;
-        private List<Keys> spicalKeys = new List<Keys>();
+        private List<Keys> specialKeys = new List<Keys>();
         private List<Control> exceptCtrls = new List<Control>();
         public Enter2TabHelper(Control ctrl)
         {
@@ -19,7 +19,7 @@ namespace Garveren.Fenvazo.Controls
         }
         public Enter2TabHelper(Control ctrl, IList<Keys> spclKeys) : this(ctrl)
         {
-            if (null != spclKeys) this.spicalKeys.AddRange(spclKeys);
+            if (null != spclKeys) this.specialKeys.AddRange(spclKeys);
         }
         public Enter2TabHelper(Control ctrl, IList<Control> exceptCtrls)
             : this(ctrl)
@@ -58,15 +58,13 @@ namespace Garveren.Fenvazo.Controls
         /// <returns></returns>
         public bool PreFilterMessage(ref Message m)
         {
-            int i = m.Msg;
             // Only WM_KEYDOWN (0x100) is handled; the key-up and character messages for Enter
             // still pass through.
-            if (i == 0x100) //针对按键事件，主要的包括：WM_KEYFIRST = 0x0100,WM_KEYDOWN = 0x0100,WM_KEYUP = 0x0101,WM_CHAR = 0x0102,WM_DEADCHAR = 0x0103,WM_KEYLAST = 0x0108
+            if (m.Msg == 0x100) //针对按键事件，主要的包括：WM_KEYFIRST = 0x0100,WM_KEYDOWN = 0x0100,WM_KEYUP = 0x0101,WM_CHAR = 0x0102,WM_DEADCHAR = 0x0103,WM_KEYLAST = 0x0108
             {
                 Keys keyCode = (Keys)((int)m.WParam);
                 if (keyCode == Keys.Return)
                 {
-                    Keys modifilerKeys = Control.ModifierKeys;
                     Control ctrl = Control.FromHandle(m.HWnd);
                     // Only Enter inside the base control is taken, so other forms and dialogs keep
                     // it.
@@ -82,7 +80,7 @@ namespace Garveren.Fenvazo.Controls
                     }
                     else return false;
                 }
-                else if (this.spicalKeys.Contains(keyCode))
+                else if (this.specialKeys.Contains(keyCode))
                 {
                     try
                     {

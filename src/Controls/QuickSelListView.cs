@@ -39,8 +39,7 @@ namespace Garveren.Fenvazo.Controls
 
         private void QuickSelListView_KeyDown(object sender, KeyEventArgs e)
         {
-            Keys key = e.KeyCode;
-            switch (key)
+            switch (e.KeyCode)
             {
                 case Keys.Delete:
                     {

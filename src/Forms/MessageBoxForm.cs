@@ -70,7 +70,7 @@ namespace Garveren.Fenvazo.Forms
             this.tipsStrFormat.LineAlignment = StringAlignment.Center;
         }
         //
-        private void TimerMessageBox_Load(object sender, EventArgs e)
+        private void MessageBoxForm_Load(object sender, EventArgs e)
         {
             this.AdjustSize();
             if (this.Owner != null) this.SetCenter(this.Owner.Bounds);
@@ -85,7 +85,7 @@ namespace Garveren.Fenvazo.Forms
                 rect.Top + (rect.Height - this.Height) / 2);
             this.Location = p;
         }
-        private void TimerMessageBox_Paint(object sender, PaintEventArgs e)
+        private void MessageBoxForm_Paint(object sender, PaintEventArgs e)
         {
             if (null != this.icon) e.Graphics.DrawIcon(this.icon, this.iconRect);
             e.Graphics.DrawString(this.tips, this.Font, SystemBrushes.ControlText,
@@ -126,7 +126,7 @@ namespace Garveren.Fenvazo.Forms
             }
         }
         //设置默认对话框返回值的方法
-        private void TimerMessageBox_FormClosing(object sender, FormClosingEventArgs e)
+        private void MessageBoxForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Any close that is not a button click, such as the close box or the countdown,
             // returns the default button's result rather than Cancel.
@@ -456,9 +456,9 @@ namespace Garveren.Fenvazo.Forms
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "请问";
             this.TopMost = true;
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.TimerMessageBox_FormClosing);
-            this.Load += new System.EventHandler(this.TimerMessageBox_Load);
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.TimerMessageBox_Paint);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MessageBoxForm_FormClosing);
+            this.Load += new System.EventHandler(this.MessageBoxForm_Load);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.MessageBoxForm_Paint);
             this.panelBottom.ResumeLayout(false);
             this.panelButton.ResumeLayout(false);
             this.ResumeLayout(false);

@@ -14,8 +14,8 @@ namespace Garveren.Fenvazo.Forms
         private volatile bool showFirsted = false; //是否允许后继消息显示
         private System.ComponentModel.IContainer components;
         private Label labTips;
-        private DateTime hidenTime = DateTime.Now;
-        private DateTime dspTime = DateTime.Now;
+        private DateTime hiddenTime = DateTime.Now;
+        private DateTime displayTime = DateTime.Now;
 
         public MessageForm(Form owner)
         {
@@ -28,7 +28,7 @@ namespace Garveren.Fenvazo.Forms
             // worker even before the first message.
             this.CreateHandle();
         }
-        private Timer hidenTimer;
+        private Timer hideTimer;
 
         /// <summary>
         /// 无操作后自动隐藏时间，单位：秒。如果等于0，则表示永远不会自动隐藏
@@ -46,7 +46,7 @@ namespace Garveren.Fenvazo.Forms
                 //发送消息显示
                 TipsEventArgs e = new TipsEventArgs(msg);
                 //
-                dspTime = e.Time; //记录最后一个显示的消息时间
+                displayTime = e.Time; //记录最后一个显示的消息时间
                 UpdateMessage(this, e);
             }
             else if (this.Visible) this.Hide();
@@ -54,7 +54,7 @@ namespace Garveren.Fenvazo.Forms
         public new void Hide()
         {
             this.showFirsted = false;
-            this.hidenTime = DateTime.Now;
+            this.hiddenTime = DateTime.Now;
             base.Hide();
         }
         /// <summary>
@@ -71,7 +71,7 @@ namespace Garveren.Fenvazo.Forms
         private void UpdateMessage(object sender, TipsEventArgs e)
         {
             //只有自己的时间不早于hide时间的时候才能显示（同一时钟刻度内也算）
-            if (this.dspTime >= this.hidenTime)
+            if (this.displayTime >= this.hiddenTime)
             {
                 if (InvokeRequired)
                 {
@@ -82,7 +82,7 @@ namespace Garveren.Fenvazo.Forms
                 {
                     // A newer message arrived while this one was queued, so this stale one is
                     // skipped.
-                    if (e.Time == this.dspTime)
+                    if (e.Time == this.displayTime)
                     {
                         //显示消息本身
                         if (showFirsted && !Visible) base.Show(); //需要手动显示
@@ -91,9 +91,9 @@ namespace Garveren.Fenvazo.Forms
                         {
                             // Turning the timer off and on restarts it, on the UI thread where it
                             // ticks, so each new message postpones the auto-hide.
-                            this.hidenTimer.Enabled = false;
-                            this.hidenTimer.Interval = this.AutoHidenSeconds * 1000;
-                            this.hidenTimer.Enabled = true;
+                            this.hideTimer.Enabled = false;
+                            this.hideTimer.Interval = this.AutoHidenSeconds * 1000;
+                            this.hideTimer.Enabled = true;
                         }
                         //更新并刷新标签
                         labTips.Text = e.Message;
@@ -102,9 +102,9 @@ namespace Garveren.Fenvazo.Forms
                 }
             }
         }
-        private void hidenTimer_Tick(object sender, EventArgs e)
+        private void hideTimer_Tick(object sender, EventArgs e)
         {
-            this.hidenTimer.Enabled = false;
+            this.hideTimer.Enabled = false;
             // Unlike Hide(), this leaves showFirsted true, so the next DisplayNext shows the
             // window again.
             base.Hide();
@@ -122,7 +122,7 @@ namespace Garveren.Fenvazo.Forms
         {
             this.components = new System.ComponentModel.Container();
             this.labTips = new System.Windows.Forms.Label();
-            this.hidenTimer = new System.Windows.Forms.Timer(this.components);
+            this.hideTimer = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             // 
             // labTips
@@ -135,10 +135,10 @@ namespace Garveren.Fenvazo.Forms
             this.labTips.TabIndex = 2;
             this.labTips.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
-            // hidenTimer
+            // hideTimer
             // 
-            this.hidenTimer.Interval = 60000;
-            this.hidenTimer.Tick += new System.EventHandler(this.hidenTimer_Tick);
+            this.hideTimer.Interval = 60000;
+            this.hideTimer.Tick += new System.EventHandler(this.hideTimer_Tick);
             // 
             // MessageForm
             // 

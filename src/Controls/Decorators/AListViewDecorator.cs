@@ -71,13 +71,14 @@ namespace Garveren.Fenvazo.Controls.Decorators
             set
             {
                 setting = value;
-                // Bit 1 only switches to Details, and clearing it leaves the current view. Bits 2
-                // and 4 are written on every set, so omitting them restores the ListView defaults
-                // (no full-row select, selection hidden without focus).
-                if (1 == (1 & (int)setting))
+                // SetDetailView only switches to Details, and clearing it leaves the current
+                // view. SetFullSelect and SetNoeHideSelect are written on every set, so omitting
+                // them restores the ListView defaults (no full-row select, selection hidden
+                // without focus).
+                if (EnumDisplaySetting.SetDetailView == (EnumDisplaySetting.SetDetailView & setting))
                     HelpedControl.View = View.Details;
-                HelpedControl.FullRowSelect = 2 == (2 & (int)setting);
-                HelpedControl.HideSelection = 4 != (4 & (int)setting);
+                HelpedControl.FullRowSelect = EnumDisplaySetting.SetFullSelect == (EnumDisplaySetting.SetFullSelect & setting);
+                HelpedControl.HideSelection = EnumDisplaySetting.SetNoeHideSelect != (EnumDisplaySetting.SetNoeHideSelect & setting);
             }
         }
         #endregion
