@@ -75,10 +75,10 @@ namespace Garveren.Fenvazo.Controls.Decorators
                 // view. SetFullSelect and SetNoeHideSelect are written on every set, so omitting
                 // them restores the ListView defaults (no full-row select, selection hidden
                 // without focus).
-                if (EnumDisplaySetting.SetDetailView == (EnumDisplaySetting.SetDetailView & setting))
+                if (setting.HasFlag(EnumDisplaySetting.SetDetailView))
                     HelpedControl.View = View.Details;
-                HelpedControl.FullRowSelect = EnumDisplaySetting.SetFullSelect == (EnumDisplaySetting.SetFullSelect & setting);
-                HelpedControl.HideSelection = EnumDisplaySetting.SetNoeHideSelect != (EnumDisplaySetting.SetNoeHideSelect & setting);
+                HelpedControl.FullRowSelect = setting.HasFlag(EnumDisplaySetting.SetFullSelect);
+                HelpedControl.HideSelection = !setting.HasFlag(EnumDisplaySetting.SetNoeHideSelect);
             }
         }
         #endregion
